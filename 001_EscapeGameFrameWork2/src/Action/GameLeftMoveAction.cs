@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+using EscapeGameFrameWork2.Action.Condition;
+using EscapeGameFrameWork2.Action.Executor;
+
+namespace EscapeGameFrameWork2.Action
+{
+    // Actionを外から参照できないので internal class ではなく class
+    class GameLeftMoveAction : GameActionBase
+    {
+        /// <summary>
+        /// Uses the default checkEvent; it is gated only by its conditions.
+        /// </summary>
+        internal GameLeftMoveAction(List<IGameCondition> conditionList, List<IGameExecutor> executorList) : base(conditionList, executorList)
+        { }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+using EscapeGameFrameWork2.Action.Condition;
+using EscapeGameFrameWork2.Action.Executor;
+
+namespace EscapeGameFrameWork2.Action
+{
+    // Actionを外から参照できないので internal class ではなく class
+    class GameUpMoveAction : GameActionBase
+    {
+        internal GameUpMoveAction(List<IGameCondition> conditionList, List<IGameExecutor> executorList) : base(conditionList, executorList)
+        { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EscapeGameFrameWork2.Event
+{
+    /// <summary>
+    /// ゲーム進行状況データのセーブ完了時に起動するイベントハンドラ
+    /// </summary>
+    /// <param name="sender">イベントオブジェクト</param>
+    /// <param name="e">イベント情報</param>
+    public delegate void GameDataSaveCompletedEventHandler(object sender, GameDataEventArgs e);
+}

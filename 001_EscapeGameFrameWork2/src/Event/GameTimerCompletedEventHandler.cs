@@ -1,0 +1,9 @@
+namespace EscapeGameFrameWork2.Event
+{
+    /// <summary>
+    /// タイマー終了時に起動するイベントハンドラ
+    /// </summary>
+    /// <param name="sender">イベントオブジェクト</param>
+    /// <param name="e">イベント情報</param>
+    public delegate void GameTimerCompletedEventHandler(object sender, GameTimerEventArgs e);
+}
