@@ -450,6 +450,9 @@ namespace EscapeGameFrameWork2
         /// </summary>
         internal void Reset()
         {
+            // Forgets a pickup first, so PickupItem(null) below runs no pickup-end actions on the
+            // reset state.
+            this.currentPickupItemName = null;
             foreach (GameItem item in this.ItemList.Values)
             {
                 item.Reset();
@@ -555,7 +558,7 @@ namespace EscapeGameFrameWork2
             this.invalidateActiveEntity();
         }
 
-        public void SavePlayingData(string fileName, string key, bool isNotify = true)
+        public void SavePlayingData(string fileName, string key = null, bool isNotify = true)
         {
             // Blocks player input for the duration of the save; the finally block restores it on
             // both success and failure.
@@ -617,7 +620,7 @@ namespace EscapeGameFrameWork2
             }
         }
 
-        public void LoadPlayingData(string fileName, string key)
+        public void LoadPlayingData(string fileName, string key = null)
         {
             this.isDisableOperation = true;
 
@@ -651,6 +654,9 @@ namespace EscapeGameFrameWork2
                     GameWorldData gameWorldData = serializer.Deserialize(sr) as GameWorldData;
                     if (gameWorldData != null)
                     {
+                        // Forgets a pickup first, so PickupItem(null) below runs no pickup-end
+                        // actions on the loaded state.
+                        this.currentPickupItemName = null;
                         // Every saved location and item name must exist in the current scenario,
                         // or the lookup throws and the load is reported as FAILED. By then earlier
                         // entries are already applied, so state can be partly restored. Entities

@@ -64,7 +64,7 @@ namespace EscapeGameFrameWork2.Action
                 case nameof(GamePointAndClickAction):
                     // A null parameter is passed through to the action, which then matches no
                     // point. A non-numeric value makes double.Parse throw.
-                    retExe = new GamePointAndClickAction(condList, exeList, GameArray.ConvertAll(paramList, (s) => double.Parse(s)));
+                    retExe = new GamePointAndClickAction(condList, exeList, paramList == null ? null : GameArray.ConvertAll(paramList, (s) => double.Parse(s)));
                     break;
                 case nameof(GamePolyPointAndClickAction):
                     // polyInfoList is indexed without a null check, so this action needs a

@@ -87,12 +87,12 @@ namespace EscapeGameFrameWork2.Entity
         }
 
         /// <summary>
-        /// For a Normal status only the given slot changes; for a Queue status index is ignored and
+        /// For an Array status only the given slot changes; for a Queue status index is ignored and
         /// the new value always goes into slot 0.
         /// </summary>
         internal void SetCurrentValue(string value, int index = 0)
         {
-            if (this.initParam.Type == GameStatusType.Normal)
+            if (this.initParam.Type == GameStatusType.Array)
             {
                 // An unknown value stores -1; GetCurrentValue then returns null, but the image
                 // properties would throw.

@@ -1,4 +1,5 @@
 using System;
+using EscapeGameFrameWork2;
 using EscapeGameFrameWork2.Action.Executor;
 using EscapeGameFrameWork2.Entity;
 
