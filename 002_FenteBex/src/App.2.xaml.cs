@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Xamarin.Forms;
-using EscapeGameFramework2_ns;
 using SkiaSharp;
 
 namespace FenteBex

@@ -83,7 +83,7 @@ namespace FenteBex
 		{
             // Messageプロパティを更新
             // Saveデータがない場合にメッセージを表示
-            if (e.Result == GameDataEventArgs.OpeResult.ResourceNotExists)
+            if (e.Result == GameDataEventArgs.OpeResult.FILE_NO_EXISTS)
 			{
 				// A missing save file gets its own message; every other failure result shares the
 				// generic text. Either way the start flags stay off.

@@ -22,32 +22,6 @@ namespace FenteBex
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainPage : ContentPage
     {
-        #region 魔導脱出ゲームMP002 フィールド＆プロパティ
-        /// <summary>
-        /// 選択アイテム名のフォントサイズ調整用
-        /// </summary>
-        private readonly string SELECTED_ITEM_LABEL_TITLE = EscapeGameFrameWork2.Resource.GameStringResourceLoader.Load("SelectedItemLabelTitle") + "：";
-
-        private readonly Thickness ITEM_UNSELECTED_INNER_MARGIN = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToThickness("3, 3, 3, 3");
-        private readonly Thickness ITEM_SELECTED_INNER_MARGIN = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToThickness("1, 1, 1, 1");
-
-        private readonly Color ITEM_UNACQUIRED_INNER_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("#C0008000");
-        private readonly Color ITEM_ACQUIRED_INNER_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("Transparent");
-        private readonly Color ITEM_UNSELECTED_BORDER_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("Yellow");
-        private readonly Color ITEM_SELECTED_BORDER_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("Fuchsia");
-        private readonly Color ITEM_UNSELECTABLE_BORDER_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("White");
-        private readonly Color ITEM_DEFAULT_BACKGROUND_COLOR = EscapeGameFrameWork2.Util.GameStringUtility.ConvertToColor("Transparent");
-
-        private readonly double ITEM_IMAGE_SELECTABLE_OPACITY = 1.0d;
-        private readonly double ITEM_IMAGE_UNSELECTABLE_OPACITY = 0.4d;
-
-        private readonly double MAIN_IMAGE_ACTIVE_OPACITY = 1.0d;
-        private readonly double MAIN_IMAGE_INACTIVE_OPACITY = 0.3d;
-
-        private double prevWidth;
-        private double prevHeight;
-        #endregion
-
         #region 魔導脱出ゲームMP002 画面のイベントハンドラ
         private void onActiveEntityUpdated(object sender, GameActiveEntityUpdateEventArgs e)
         {

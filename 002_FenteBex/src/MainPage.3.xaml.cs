@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using EscapeGameFramework2_ns;
 
 
 using Xamarin.Forms;
@@ -8,16 +7,10 @@ using Plugin.NetStandardStorage;
 using EscapeGameFrameWork2.CustomControl;
 using EscapeGameFrameWork2;
 using EscapeGameFrameWork2.Event;
-using EscapeGameFrameWork2.EventCommand;
-using EscapeGameFrameWork2.ResultCommand;
-using EscapeGameFrameWork2.Constructor;
-using EscapeGameFrameWork2.UserThreadCommand;
-using EscapeGameFrameWork2.ContentManager;
 
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 
-using static EscapeGameFrameWork2.Event.GameMoveEvent;
 
 
 
@@ -686,5 +679,14 @@ namespace FenteBex
         }
         #endregion
 
+    }
+
+    // Named only by ItemPeaceInfo, whose two properties nothing reads; no member of them is called.
+    public class GameImageTransform
+    {
+    }
+
+    public class GameMovableRange
+    {
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
-using Plugin.NetStandardStorage;
 using Plugin.NetStandardStorage.Abstractions.Interfaces;
 using Plugin.NetStandardStorage.Abstractions.Types;
 using Plugin.NetStandardStorage.Implementations;
@@ -18,12 +17,14 @@ using EscapeGameFrameWork2.Event;
 using EscapeGameFrameWork2.Hint;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using FenteBex.Resources;
+using System.Windows.Input;
 
 namespace FenteBex
 {
     public partial class MainPage : ContentPage
     {
-        private readonly string SELECTED_ITEM_LABEL_TITLE = string.Format(" = {0} = ", Resources.AppResources.SelectedItemLabelTitle);
+        private readonly string SELECTED_ITEM_LABEL_TITLE = string.Format(" = {0} = ", AppResources.SelectedItemLabelTitle);
 
         private readonly Thickness ITEM_UNSELECTED_INNER_MARGIN = new Thickness(1);
         private readonly Thickness ITEM_SELECTED_INNER_MARGIN = new Thickness(4);
@@ -41,6 +42,64 @@ namespace FenteBex
 
         private double prevWidth = -1;
         private double prevHeight = -1;
+
+        public GameManager GameMgr { get; private set; }
+
+        // The views that InitializeComponent builds.
+        private GameMainCanvasView MainView;
+        private Label MainViewMessage;
+        private Label SelectedItemLabel;
+        private Frame SelectedItemFrame;
+        private ScrollView ItemScrollView;
+        private GameAdView AdView;
+        private Frame CloseButton, CloseButtonInner;
+        private Image CloseButtonImage;
+        private Frame UpButton, UpButtonInner;
+        private Image UpButtonImage;
+        private Frame LeftButton, LeftButtonInner;
+        private Image LeftButtonImage;
+        private Frame RightButton, RightButtonInner;
+        private Image RightButtonImage;
+        private Frame DownButtonStart, DownButtonStartInner;
+        private Image DownButtonStartImage;
+        private Frame DownButtonCenter, DownButtonCenterInner;
+        private Image DownButtonCenterImage;
+        private Frame DownButtonEnd, DownButtonEndInner;
+        private Image DownButtonEndImage;
+        private Frame MemoButton, MemoButtonInner;
+        private Image MemoButtonImage;
+        private Frame MenuButton, MenuButtonInner;
+        private Image MenuButtonImage;
+        private Frame HintButton, HintButtonInner;
+        private Image HintButtonImage;
+
+        // Page state: game buttons, saving and the modal pages pushed from here.
+        private bool itemButtonOperate;
+        private bool isSaveEnabled;
+        private bool isResetEnabled;
+        private bool isAutoSaveEnabled;
+        private bool pushPageHandled;
+        public bool IsResetReserved { get; set; }
+        private MenuPage menuPage;
+        private MemoPage memoPage;
+        private string pickupHandledItemName;
+        private List<ContentView> itemUnitList;
+        private List<ContentView> itemBorderList;
+        private List<ContentView> itemInnerList;
+        private List<GameItemCanvasView> itemImageList;
+
+        // The double-tap timeout of the item slots and the menu stepper's range.
+        public double DoubleTapTimeoutMs { get; set; } = 300;
+        public double MinDoubleTapTimeoutMs { get; } = 100;
+        public double MaxDoubleTapTimeoutMs { get; } = 1000;
+        public double IncDoubleTapTimeoutMs { get; } = 50;
+        public int CurrentSelectedMemoPageIndex { get; set; } = 0;
+
+        private ICommand closeButton_Pressed, closeButton_Released, upButton_Pressed, upButton_Released;
+        private ICommand downButton_Pressed, downButton_Released, leftButton_Pressed, leftButton_Released;
+        private ICommand rightButton_Pressed, rightButton_Released, memoButton_Pressed, memoButton_Released;
+        private ICommand menuButton_Pressed, menuButton_Released, hintButton_Pressed, hintButton_Released;
+        private ICommand itemButton_Pressed, itemButton_Released;
 
         public MainPage()
         {
@@ -113,7 +172,7 @@ namespace FenteBex
             // The scenario path is read from AppResources rather than fixed, so each language
             // build can ship its own scenario file; a null stream here makes the StreamReader
             // constructor throw and the page never finishes building.
-            using (Stream scnStream = assembly.GetManifestResourceStream(Resources.AppResources.GameScenarioFilepath)) {
+            using (Stream scnStream = assembly.GetManifestResourceStream(AppResources.GameScenarioFilepath)) {
                 using (StreamReader scnSr = new StreamReader(scnStream)) {
                     XmlSerializer scnDz = new XmlSerializer(typeof(GameScenario));
                     gs = (GameScenario)scnDz.Deserialize(scnSr);
@@ -149,7 +208,7 @@ namespace FenteBex
             }
 
             List<GameHintParam> gameHintParam;
-            using (Stream msgStream = assembly.GetManifestResourceStream(Resources.AppResources.GameHintMessageFilepath)) {
+            using (Stream msgStream = assembly.GetManifestResourceStream(AppResources.GameHintMessageFilepath)) {
                 // The hint file path comes from AppResources, so the hint set follows the same
                 // localized resource table as the scenario; a missing resource gives a null stream
                 // and the StreamReader constructor throws.
@@ -159,7 +218,7 @@ namespace FenteBex
                 }
             }
             GameMgr = new GameManager(
-                Resources.AppResources.LangCd,
+                AppResources.LangCd,
                 gs,
                 gameResourceParam,
                 audioPlayer,
@@ -183,7 +242,7 @@ namespace FenteBex
             // runs, so no event raised during loading or starting is missed.
             GameMgr.DataLoadCompleted += (s, e) =>
             {
-                GameMgr.Message = Resources.AppResources.LoadCompletedText;
+                GameMgr.Message = AppResources.LoadCompletedText;
                 MainView.InvalidateSurface();
                 this.updateItemImage(null, true);
                 GameMgr.PlayBgm();
@@ -202,21 +261,21 @@ namespace FenteBex
             };
             GameMgr.DataLoadFailed += (s, e) =>
             {
-                if (e.Result == GameDataEventArgs.OpeResult.FileNotExist) {
-                    GameMgr.Message = Resources.AppResources.LoadDataNotExistText;
+                if (e.Result == GameDataEventArgs.OpeResult.FILE_NO_EXISTS) {
+                    GameMgr.Message = AppResources.LoadDataNotExistText;
                 } else {
-                    GameMgr.Message = Resources.AppResources.LoadFailedText;
+                    GameMgr.Message = AppResources.LoadFailedText;
                 }
                 MainView.InvalidateSurface();
             };
             GameMgr.DataSaveCompleted += (s, e) =>
             {
-                GameMgr.Message = Resources.AppResources.SaveCompletedText;
+                GameMgr.Message = AppResources.SaveCompletedText;
                 MainView.InvalidateSurface();
             };
             GameMgr.DataSaveFailed += (s, e) =>
             {
-                GameMgr.Message = Resources.AppResources.SaveFailedText;
+                GameMgr.Message = AppResources.SaveFailedText;
                 MainView.InvalidateSurface();
             };
             // The start dialog lists "new game" always, and each resume option only when its file
@@ -226,27 +285,27 @@ namespace FenteBex
             {
                 List<string> actionSheetOptions = new List<string>
                 {
-                    Resources.AppResources.StartActionNewButtonLabel
+                    AppResources.StartActionNewButtonLabel
                 };
 
                 IFileSystem fileSystem = new FileSystem();
                 if (fileSystem.LocalStorage.CheckFileExists("FenteBex.adt")) {
-                    actionSheetOptions.Add(Resources.AppResources.StartActionAutoSavePointButtonLabel);
+                    actionSheetOptions.Add(AppResources.StartActionAutoSavePointButtonLabel);
                 }
 
                 if (fileSystem.LocalStorage.CheckFileExists("FenteBex.dat")) {
-                    actionSheetOptions.Add(Resources.AppResources.StartActionManualSavePointButtonLabel);
+                    actionSheetOptions.Add(AppResources.StartActionManualSavePointButtonLabel);
                 }
 
                 string selectAction = await DisplayActionSheet(
-                    Resources.AppResources.StartActionSheetTitle,
-                    Resources.AppResources.CancelText, null,
+                    AppResources.StartActionSheetTitle,
+                    AppResources.CancelText, null,
                     actionSheetOptions.ToArray()
                 );
                 // Choices are matched by their localized label text, so the labels in the options
                 // list and in these comparisons must stay the same strings. Cancel or a dismissed
                 // sheet matches none of them, and the game stays in its reset state.
-                if (string.Equals(selectAction, Resources.AppResources.StartActionNewButtonLabel)) {
+                if (string.Equals(selectAction, AppResources.StartActionNewButtonLabel)) {
                     GameMgr.PlayBgm();
                     HintButton.IsVisible = true;
                     if (Device.RuntimePlatform == Device.iOS || Device.RuntimePlatform == Device.Android) {
@@ -261,11 +320,11 @@ namespace FenteBex
                     // move itself does not trigger an auto save.
                     GameMgr.UpdateCurrentLocation(e.NewStartLocationName);
                     isAutoSaveEnabled = true;
-                } else if (string.Equals(selectAction, Resources.AppResources.StartActionAutoSavePointButtonLabel)) {
+                } else if (string.Equals(selectAction, AppResources.StartActionAutoSavePointButtonLabel)) {
                     // Loading enables the buttons only through DataLoadCompleted; a failed load
                     // leaves them disabled and shows a message instead.
                     GameMgr.LoadPlayingData("FenteBex.adt", null);
-                } else if (string.Equals(selectAction, Resources.AppResources.StartActionManualSavePointButtonLabel)) {
+                } else if (string.Equals(selectAction, AppResources.StartActionManualSavePointButtonLabel)) {
                     GameMgr.LoadPlayingData("FenteBex.dat", null);
                 }
             };
@@ -284,10 +343,10 @@ namespace FenteBex
                 // returning false makes the timer fire once.
                 Device.StartTimer(TimeSpan.FromSeconds(2), () => {
                     var reqRvw = DependencyService.Get<IRequireReview>();
-                    reqRvw.DialogTitle = Resources.AppResources.RequireReviewDialogTitle;
-                    reqRvw.DialogText = Resources.AppResources.RequireReviewDialogText;
-                    reqRvw.DialogOkLabel = Resources.AppResources.RequireReviewDialogOkLabel;
-                    reqRvw.DialogCancelLabel = Resources.AppResources.RequireReviewDialogCancelLabel;
+                    reqRvw.DialogTitle = AppResources.RequireReviewDialogTitle;
+                    reqRvw.DialogText = AppResources.RequireReviewDialogText;
+                    reqRvw.DialogOkLabel = AppResources.RequireReviewDialogOkLabel;
+                    reqRvw.DialogCancelLabel = AppResources.RequireReviewDialogCancelLabel;
                     reqRvw.Execute();
                     return false;
                 });
