@@ -8,8 +8,9 @@ using Xamarin.Forms.Platform.Android;
 
 using Android.Gms.Ads;
 
-using FenteBex.CustomControl;
+using EscapeGameFrameWork2.CustomControl;
 
+[assembly: ExportRenderer(typeof(GameAdView), typeof(FenteBex.Droid.AdvertisingRenderer))]
 namespace FenteBex.Droid
 {
     /// <summary>
@@ -59,6 +60,8 @@ namespace FenteBex.Droid
             // The request is issued before the view is handed over, so loading starts even before
             // it is attached.
             adView.LoadAd(adRequestBuilder.Build());
+            // A closed modal page asks for a fresh banner.
+            ((GameAdView)Element).OnRefreshAd += (s, e) => adView.LoadAd(adRequestBuilder.Build());
             SetNativeControl(adView);
         }
 

@@ -1,7 +1,7 @@
 using Android.App;
-using Android.Graphics;
 using EscapeGameFrameWork2.Util;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenteBex.Droid.AppSystemInfo))]
 namespace FenteBex.Droid
 {
     public class AppSystemInfo : IGameSystemInfo

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(FenteBex.Droid.BaseUrl))]
 namespace FenteBex.Droid
 {
     public class BaseUrl : WebViewPage.IBaseUrl

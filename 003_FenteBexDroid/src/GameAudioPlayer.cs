@@ -6,6 +6,7 @@ using EscapeGameFrameWork2;
 using System.IO;
 using System.Reflection;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenteBex.Droid.GameAudioPlayer))]
 namespace FenteBex.Droid
 {
     /// <summary>

@@ -8,8 +8,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 using EscapeGameFrameWork2.CustomControl;
-using EscapeGameFrameWork2.Scene;
 
+[assembly: ExportRenderer(typeof(Frame), typeof(FenteBex.Droid.GameFrameRenderer))]
 namespace FenteBex.Droid
 {
     /// <summary>

@@ -3,17 +3,15 @@ using System.Linq;
 
 
 using Android.Content;
-using Android.OS;
 using Android.Views;
-using Android.Widget;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 using EscapeGameFrameWork2.CustomControl;
-using EscapeGameFrameWork2.Scene;
 using SkiaSharp.Views.Forms;
 
+[assembly: ExportRenderer(typeof(GameItemCanvasView), typeof(FenteBex.Droid.GameItemCanvasViewRenderer))]
 namespace FenteBex.Droid
 {
     /// <summary>

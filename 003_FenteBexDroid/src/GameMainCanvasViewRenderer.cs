@@ -1,7 +1,5 @@
 using Android.Content;
-using Android.OS;
 using Android.Views;
-using Android.Widget;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -9,6 +7,7 @@ using Xamarin.Forms.Platform.Android;
 using EscapeGameFrameWork2.CustomControl;
 using SkiaSharp.Views.Forms;
 
+[assembly: ExportRenderer(typeof(GameMainCanvasView), typeof(FenteBex.Droid.GameMainCanvasViewRenderer))]
 namespace FenteBex.Droid
 {
     /// <summary>

@@ -7,6 +7,8 @@ using EscapeGameFrameWork2.Event;
 using LibTouchEffect = EscapeGameFrameWork2.CustomControl.GameTouchEffect;
 using View = Android.Views.View;
 
+[assembly: ResolutionGroupName("XamarinDocs")]
+[assembly: ExportEffect(typeof(FenteBex.Droid.GameTouchEffect), "TouchEffect")]
 namespace FenteBex.Droid
 {
 	public partial class GameTouchEffect : PlatformEffect

@@ -2,15 +2,10 @@ using System;
 using System.Globalization;
 using System.Threading;
 
-using Android.Content;
-using Android.Content.Res;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 
 using EscapeGameFrameWork2.Util;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenteBex.Droid.Localize))]
 namespace FenteBex.Droid
 {
 	/// <summary>

@@ -1,9 +1,8 @@
 using Android.App;
 using Android.Content;
 using Android.Net;
-using Android.OS;
-using Android.Widget;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenteBex.Droid.RequireReview))]
 namespace FenteBex.Droid
 {
 	/// <summary>
