@@ -100,7 +100,7 @@ namespace Xamarin.Forms.Platform.Android
                 renderer.SetElement(visual);
                 foreach (RoutingEffect routing in visual.Effects.OfType<RoutingEffect>())
                 {
-                    if (Effect.Resolve(routing.ResolveId) is PlatformEffect effect)
+                    if (typeof(RoutingEffect).GetField("Inner", All).GetValue(routing) is PlatformEffect effect)
                     {
                         typeof(Effect).GetProperty("Element", All).SetValue(effect, visual);
                         Call(effect, "SetContainer", renderer.View);

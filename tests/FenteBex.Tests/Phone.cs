@@ -13,6 +13,8 @@ namespace FenteBex.Tests
 
         public Phone(string locale = "en_US")
         {
+            // The app's handlers are async void, as on the phone: they run on no test context.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             DeviceClock.Reset();
             Android.App.AlertDialog.Showing.Clear();
             Android.Content.Context.BrowserHistory.Clear();
@@ -46,5 +48,19 @@ namespace FenteBex.Tests
         }
 
         public void Dispose() => storage.Dispose();
+    }
+}
+
+namespace FenteBex.Tests
+{
+    static class Elements
+    {
+        /// <summary>The elements of type T below root, in tree order.</summary>
+        public static System.Collections.Generic.IEnumerable<T> All<T>(this Element root) where T : Element
+        {
+            if (root is T t) yield return t;
+            foreach (var child in ((IElementController)root).LogicalChildren)
+                foreach (var found in All<T>(child)) yield return found;
+        }
     }
 }
