@@ -114,15 +114,11 @@ namespace Xamarin.Forms.Platform.Android
     public static class ContextExtensions
     {
         public static double FromPixels(this Context context, double pixels) => pixels / Context.Density;
-
-        public static double ToPixels(this Context context, double dp) => dp * Context.Density;
     }
 
     public static class Forms
     {
         public static Context Context { get; private set; }
-
-        public static bool IsInitialized { get; private set; }
 
         public static void Init(Context activity, Bundle bundle)
         {
@@ -133,7 +129,6 @@ namespace Xamarin.Forms.Platform.Android
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             SkiaSharp.Views.Forms.SKCanvasView.PixelDensity = global::Android.Content.Context.Density;
-            IsInitialized = true;
         }
     }
 
