@@ -234,11 +234,11 @@ namespace EscapeGameFrameWork2
             }
             set
             {
-                SetValue(BgmVolumeProperty, value);
                 if (audioPlayer != null)
                 {
                     audioPlayer.BgmVolume = value;
                 }
+                SetValue(BgmVolumeProperty, value);
             }
         }
 
@@ -270,11 +270,11 @@ namespace EscapeGameFrameWork2
             get { return this.audioPlayer.SeVolume; }
             set
             {
-                SetValue(SeVolumeProperty, value);
                 if (audioPlayer != null)
                 {
                     audioPlayer.SeVolume = value;
                 }
+                SetValue(SeVolumeProperty, value);
             }
         }
 

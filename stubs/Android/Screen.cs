@@ -23,6 +23,7 @@ namespace Xamarin.Forms.Platform.Android
         readonly Dictionary<VisualElement, IVisualElementRenderer> renderers = new Dictionary<VisualElement, IVisualElementRenderer>();
         static Screen current;
         AView touchTarget;
+        (ScrollView View, int DownY, double StartY, bool Scrolling) scroll;
         (VisualElement Element, long Time) lastTap;
 
         public Application App { get; }
@@ -182,7 +183,10 @@ namespace Xamarin.Forms.Platform.Android
             if (action == MotionEventActions.Down)
             {
                 touchTarget = null;
-                foreach (VisualElement element in HitTest(x, y))
+                var under = HitTest(x, y);
+                var scrollView = under.OfType<ScrollView>().FirstOrDefault();
+                scroll = (scrollView, y, scrollView?.ScrollY ?? 0, false);
+                foreach (VisualElement element in under)
                 {
                     AView view = renderers[element].View;
                     if (Deliver(view, action, x, y) || HasDefaultBehaviour(element))
@@ -191,6 +195,19 @@ namespace Xamarin.Forms.Platform.Android
                         break;
                     }
                 }
+            }
+            else if (scroll.View != null && (scroll.Scrolling || action == MotionEventActions.Move && Math.Abs(y - scroll.DownY) > 16))
+            {
+                // A scroll view takes over a move past the touch slop: the view that had the
+                // down is cancelled and the content follows the finger.
+                if (!scroll.Scrolling && touchTarget != null)
+                {
+                    Deliver(touchTarget, MotionEventActions.Cancel, x, y);
+                }
+                touchTarget = null;
+                scroll.Scrolling = action != MotionEventActions.Up;
+                double max = Math.Max(0, scroll.View.ContentSize.Height - scroll.View.Height);
+                scroll.View.SetScrolledPosition(0, Math.Max(0, Math.Min(max, scroll.StartY - (y - scroll.DownY) / Context.Density)));
             }
             else if (touchTarget != null)
             {
@@ -235,6 +252,8 @@ namespace Xamarin.Forms.Platform.Android
                     stepper.Value = Math.Max(stepper.Minimum, Math.Min(stepper.Maximum, stepper.Value + (x < s.Left + s.Width / 2 ? -stepper.Increment : stepper.Increment)));
                     return;
                 case Picker picker when picker.IsEnabled:
+                    // The picker takes the focus while its list is open, as on Android.
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
                     Sheets.Add(picker);
                     return;
             }
@@ -270,7 +289,8 @@ namespace Xamarin.Forms.Platform.Android
                         actionSheet.SetResult(text);
                         break;
                     case Picker picker:
-                        picker.SelectedIndex = picker.Items.IndexOf(text);
+                        picker.SelectedIndex = picker.Items.Select(i => i.Trim()).ToList().IndexOf(text.Trim());
+                        ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
                         break;
                 }
             }

@@ -31,7 +31,14 @@ namespace AndroidDevice
             Screen.WidthPixels = width;
             Screen.HeightPixels = height;
             Java.Util.Locale.Default = new Java.Util.Locale(locale);
+            // A phone that starts has shown no dialog, opened no page and made no sound yet.
             DeviceClock.Reset();
+            Android.App.AlertDialog.Showing.Clear();
+            Android.Content.Context.BrowserHistory.Clear();
+            MediaPlayer.Created.Clear();
+            SoundPool.Created.Clear();
+            // The app's handlers are async void and run on the main thread, which posts to no context.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             Activity = new MainActivity();
             Activity.PerformCreate(null);
         }
@@ -113,10 +120,23 @@ namespace AndroidDevice
                 case Slider s: return s.Value.ToString("0.##");
                 case Stepper s: return s.Value.ToString("0.##");
                 case Picker p: return p.SelectedItem?.ToString();
-                case Image i: return (i.Source as StreamImageSource) != null ? "image" : i.Source?.ToString();
+                // A resource image shows the resource name its stream was made from.
+                case Image i when i.Source is StreamImageSource s: return ResourceName(s.Stream) ?? "image";
+                case Image i: return i.Source?.ToString();
                 case WebView wv: return (wv.Source as HtmlWebViewSource)?.Html.Split("<title>").Skip(1).FirstOrDefault()?.Split("</title>")[0];
                 default: return null;
             }
+        }
+
+        /// <summary>The resource name a stream delegate was made from, found in its closures.</summary>
+        static string ResourceName(Delegate stream)
+        {
+            foreach (object value in stream.Target?.GetType().GetFields().Select(f => f.GetValue(stream.Target)) ?? Enumerable.Empty<object>())
+            {
+                string name = value as string ?? (value is Delegate inner ? ResourceName(inner) : null);
+                if (name != null) return name;
+            }
+            return null;
         }
 
         /// <summary>What the screen shows: the visible views of the top page, dialogs, sound and browser.</summary>
@@ -168,7 +188,7 @@ namespace AndroidDevice
             return sb.ToString();
         }
 
-        /// <summary>Saves the screen as a PNG: canvases as drawn, other views as their background colours.</summary>
+        /// <summary>Saves the screen as a PNG: canvases as drawn, other views as their background colours and images.</summary>
         public void Shot(string file)
         {
             Screen.Sync();
@@ -187,16 +207,30 @@ namespace AndroidDevice
                         using var paint = new SKPaint { Color = new SKColor((byte)(color.R * 255), (byte)(color.G * 255), (byte)(color.B * 255), (byte)(color.A * 255 * v.Opacity)) };
                         surface.Canvas.DrawRect(rect, paint);
                     }
+                    using var imagePaint = new SKPaint { Color = SKColors.White.WithAlpha((byte)(255 * v.Opacity)) };
                     if (v is SKCanvasView canvas && canvas.DrawnImage != null)
                     {
-                        using var paint = new SKPaint { Color = SKColors.White.WithAlpha((byte)(255 * v.Opacity)) };
-                        surface.Canvas.DrawImage(canvas.DrawnImage, rect, paint);
+                        surface.Canvas.DrawImage(canvas.DrawnImage, rect, imagePaint);
                     }
+                    if (v is Image image && image.Source is StreamImageSource source)
+                    {
+                        using var stream = source.Stream(System.Threading.CancellationToken.None).Result;
+                        using var bitmap = SKBitmap.Decode(stream);
+                        surface.Canvas.DrawBitmap(bitmap, rect, imagePaint);
+                    }
+                }
+                // A scroll view shows its content only inside its own bounds.
+                surface.Canvas.Save();
+                if (element is ScrollView scroll)
+                {
+                    var b = Screen.BoundsOf(scroll);
+                    surface.Canvas.ClipRect(SKRect.Create(b.Left, b.Top, b.Width, b.Height));
                 }
                 foreach (var child in ((IElementController)element).LogicalChildren)
                 {
                     Draw(child);
                 }
+                surface.Canvas.Restore();
             }
             Draw(Screen.Top);
             using var data = surface.Snapshot().Encode(SKEncodedImageFormat.Png, 100);

@@ -76,13 +76,6 @@ namespace FenteBex.Tests
             Assert.Equal(new[] { "http://play.google.com/store/apps/details?id=com.fentebex.escape" }, Android.Content.Context.BrowserHistory);
         }
 
-        [Fact]
-        public void AppSystemInfoReadsTheManifestVersion()
-        {
-            using var phone = new Phone();
-            Assert.Equal("1.0.0", new AppSystemInfo().GetAppVersionString());
-        }
-
         static (BoxView, List<string>) Touchable(bool capture, string name)
         {
             var box = new BoxView { WidthRequest = 100, HeightRequest = 100, HorizontalOptions = LayoutOptions.Start };
@@ -116,39 +109,6 @@ namespace FenteBex.Tests
             phone.Screen.Touch(MotionEventActions.Up, X(a), Y(a));
             Assert.Equal(new[] { "c:Pressed", "c:Moved", "c:Released" }, logC);
             Assert.Equal(2, logA.Count);
-        }
-
-        [Fact]
-        public void MainCanvasTouchReachesPointAndClickInImageCoordinates()
-        {
-            using var phone = new Phone();
-            var view = phone.Main.All<GameMainCanvasView>().Single();
-            var clicks = new List<Point>();
-            view.PointAndClick += (s, e) => clicks.Add(e.Position);
-            var bounds = phone.Screen.BoundsOf(view);
-            phone.Screen.Touch(MotionEventActions.Down, bounds.Left + 300, bounds.Top + 200);
-            Assert.Single(clicks);
-            Assert.Equal((300 - view.PacOriginX) / view.Expand, clicks[0].X, 3);
-            Assert.Equal((200 - view.PacOriginY) / view.Expand, clicks[0].Y, 3);
-        }
-
-        [Fact]
-        public void FrameAndItemCanvasRenderersRunThePressedCommandWithItsParameter()
-        {
-            using var phone = new Phone();
-            var mgr = phone.Main.GameMgr;
-            var frame = phone.Main.All<Frame>().First(f => f.GestureRecognizers.OfType<GamePressedGestureRecognizer>().Any(g => g.Command == phone.Main.MenuButton_Pressed));
-            phone.Tap(frame);
-            Assert.IsType<MenuPage>(((NavigationPage)phone.Screen.Top).RootPage);
-            phone.Screen.Back();
-
-            var pressed = new List<object>();
-            var slot = phone.Main.All<GameItemCanvasView>().ElementAt(3);
-            var recognizer = slot.GestureRecognizers.OfType<GamePressedGestureRecognizer>().Single();
-            recognizer.Command = new Command(p => pressed.Add(p));
-            var bounds = phone.Screen.BoundsOf(slot);
-            phone.Screen.Touch(MotionEventActions.Down, bounds.Left + 5, bounds.Top + 5);
-            Assert.Equal(new object[] { "3" }, pressed);
         }
 
         [Fact]

@@ -1,58 +1,76 @@
 using System;
-using Android.Views;
-using FenteBex.Droid;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
+using EscapeGameFrameWork2.CustomControl;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 namespace FenteBex.Tests
 {
-    /// <summary>Starts the real MainActivity on the Android stand-in, as Android does, with a fresh app folder.</summary>
+    /// <summary>The device stand-in started on a fresh app folder, and what the tests look up on its screen.</summary>
     sealed class Phone : IDisposable
     {
         readonly TempStorage storage = new TempStorage();
+        readonly string locale;
 
         public Phone(string locale = "en_US")
         {
-            // The app's handlers are async void, as on the phone: they run on no test context.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
-            DeviceClock.Reset();
-            Android.App.AlertDialog.Showing.Clear();
-            Android.Content.Context.BrowserHistory.Clear();
-            Java.Util.Locale.Default = new Java.Util.Locale(locale);
-            Activity = new MainActivity();
-            Activity.PerformCreate(null);
+            this.locale = locale;
+            Restart();
         }
+
+        /// <summary>Starts the app again on the same app folder, as after it was closed.</summary>
+        public void Restart() => Device = new AndroidDevice.Device(locale: locale, dataFolder: storage.Path);
+
+        public AndroidDevice.Device Device { get; private set; }
 
         public string Folder => storage.Path;
 
-        public MainActivity Activity { get; }
-
-        public Screen Screen => Activity.Screen;
+        public Screen Screen => Device.Screen;
 
         public MainPage Main => (MainPage)((NavigationPage)Screen.App.MainPage).RootPage;
 
-        public void Wait(long ms) => DeviceClock.Advance(ms);
+        public T Top<T>() where T : Page => (T)((NavigationPage)Screen.Top).RootPage;
 
-        /// <summary>Taps the centre of an element.</summary>
-        public void Tap(VisualElement element)
+        public void Wait(long ms) => Device.Run("wait " + ms, TextWriter.Null);
+
+        /// <summary>Taps an element (at its centre, or the given part of its width), first dragging its scroll view until it is in sight.</summary>
+        public void Tap(VisualElement element, double across = 0.5)
         {
+            Element scroll = element.Parent;
+            while (scroll != null && !(scroll is ScrollView)) scroll = scroll.Parent;
+            for (int i = 0; scroll != null && i < 20; i++)
+            {
+                var e = Screen.BoundsOf(element);
+                var s = Screen.BoundsOf((ScrollView)scroll);
+                if (e.Top + e.Height / 2 < s.Top + s.Height) break;
+                Device.Run($"drag {s.Left + 10} {s.Top + s.Height - 10} {s.Left + 10} {s.Top + s.Height - 310}", TextWriter.Null);
+            }
             var b = Screen.BoundsOf(element);
-            Tap(b.Left + b.Width / 2, b.Top + b.Height / 2);
+            Device.Tap(b.Left + (int)(b.Width * across), b.Top + b.Height / 2);
         }
 
-        public void Tap(int x, int y)
+        /// <summary>Taps a point of the scene, given in the scenario's image coordinates.</summary>
+        public void TapScene(int x, int y)
         {
-            Screen.Touch(MotionEventActions.Down, x, y);
-            Screen.Touch(MotionEventActions.Up, x, y);
-            Wait(400);
+            var view = Main.All<GameMainCanvasView>().Single();
+            var b = Screen.BoundsOf(view);
+            Device.Tap(b.Left + (int)(view.PacOriginX + x * view.Expand), b.Top + (int)(view.PacOriginY + y * view.Expand));
         }
+
+        /// <summary>The main page's button frames whose press runs the command, the shown one first.</summary>
+        public Frame[] Buttons(ICommand pressed) => Main.All<Frame>()
+            .Where(f => f.GestureRecognizers.OfType<GamePressedGestureRecognizer>().Any(g => g.Command == pressed))
+            .OrderBy(f => !f.IsVisible).ToArray();
+
+        public void Press(ICommand pressed) => Tap(Buttons(pressed)[0]);
+
+        public GameItemCanvasView Slot(int index) => Main.All<GameItemCanvasView>().ElementAt(index);
 
         public void Dispose() => storage.Dispose();
     }
-}
 
-namespace FenteBex.Tests
-{
     static class Elements
     {
         /// <summary>The elements of type T below root, in tree order.</summary>
