@@ -131,18 +131,6 @@ namespace Xamarin.Forms.Platform.Android
             return ((int)Math.Round(x * d), (int)Math.Round(y * d), (int)Math.Round(element.Width * d), (int)Math.Round(element.Height * d));
         }
 
-        public static bool IsShown(VisualElement element)
-        {
-            for (Element e = element; e != null; e = e.Parent)
-            {
-                if (e is VisualElement v && (!v.IsVisible || v.InputTransparent && v == element))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
         /// <summary>The shown elements of the top page under the point, the deepest first.</summary>
         public List<VisualElement> HitTest(int x, int y)
         {

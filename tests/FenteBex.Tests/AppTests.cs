@@ -25,9 +25,9 @@ namespace FenteBex.Tests
 
         static SKColor ScenePixel(Phone phone, int x, int y)
         {
-            var view = phone.Main.All<GameMainCanvasView>().Single();
-            using var bitmap = SKBitmap.FromImage(view.DrawnImage);
-            return bitmap.GetPixel((int)(view.PacOriginX + x * view.Expand), (int)(view.PacOriginY + y * view.Expand));
+            using var bitmap = SKBitmap.FromImage(phone.Main.All<GameMainCanvasView>().Single().DrawnImage);
+            var at = phone.InScene(x, y);
+            return bitmap.GetPixel(at.X, at.Y);
         }
 
         static SKColor PagePixel(Phone phone, string file, int x, int y)

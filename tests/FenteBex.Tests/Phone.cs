@@ -51,12 +51,19 @@ namespace FenteBex.Tests
             Device.Tap(b.Left + (int)(b.Width * across), b.Top + b.Height / 2);
         }
 
+        /// <summary>Where a point of the scene, given in the scenario's image coordinates, lies on the scene view in pixels.</summary>
+        public (int X, int Y) InScene(int x, int y)
+        {
+            var view = Main.All<GameMainCanvasView>().Single();
+            return ((int)(view.PacOriginX + x * view.Expand), (int)(view.PacOriginY + y * view.Expand));
+        }
+
         /// <summary>Taps a point of the scene, given in the scenario's image coordinates.</summary>
         public void TapScene(int x, int y)
         {
-            var view = Main.All<GameMainCanvasView>().Single();
-            var b = Screen.BoundsOf(view);
-            Device.Tap(b.Left + (int)(view.PacOriginX + x * view.Expand), b.Top + (int)(view.PacOriginY + y * view.Expand));
+            var b = Screen.BoundsOf(Main.All<GameMainCanvasView>().Single());
+            var at = InScene(x, y);
+            Device.Tap(b.Left + at.X, b.Top + at.Y);
         }
 
         /// <summary>The main page's button frames whose press runs the command, the shown one first.</summary>
