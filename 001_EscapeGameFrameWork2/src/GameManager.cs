@@ -111,7 +111,7 @@ namespace EscapeGameFrameWork2
             BindingMode.OneWay
         );
         private static readonly BindableProperty NoItemSelectedDisplayNameProperty = BindableProperty.Create(
-            "NoItemSelectedDisplayNameProperty",
+            "NoItemSelectedDisplayName",
             typeof(string),
             typeof(GameManager),
             "---",
@@ -641,11 +641,17 @@ namespace EscapeGameFrameWork2
                 string xmlText = null;
                 if (key == null)
                 {
-                    xmlText = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8).ReadToEnd();
+                    using (var reader = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8))
+                    {
+                        xmlText = reader.ReadToEnd();
+                    }
                 }
                 else
                 {
-                    xmlText = GameCrypto.Decrypt(new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8).ReadToEnd(), key);
+                    using (var reader = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8))
+                    {
+                        xmlText = GameCrypto.Decrypt(reader.ReadToEnd(), key);
+                    }
                 }
 
                 XmlSerializer serializer = new XmlSerializer(typeof(GameWorldData));

@@ -9,7 +9,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using EscapeGameFrameWork2.Util;
-using EscapeGameFramework2;
+using EscapeGameFrameWork2;
 
 namespace FenteBex {
 	public partial class App : Application {

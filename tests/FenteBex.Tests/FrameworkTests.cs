@@ -265,9 +265,10 @@ namespace FenteBex.Tests
         }
 
         static GameManager SaveLoadGame() => Manager(
-            Loc("room", Base("a* b c"), actions:
+            Loc("room", Base("a* b c"), Layer("K", "k*") + Layer("L", "m* n"), actions:
                 Area(0, Ex("GameItemAcquirerNoMsg", "key") + Ex("GameHintCloser", "h1")) +
-                Area(10, Ex("GameLocationChanger", "hall")), extra: "<IsStart>true</IsStart>") +
+                Area(10, Ex("GameLocationChanger", "hall")) +
+                Area(20, Ex("GameLocationLayerStatusCopier", "room\\K\\0\\room\\L\\0")), extra: "<IsStart>true</IsStart>") +
             Loc("hall", Base("hall*")),
             Item("key", Base("k*"), actions: Act("GameItemPickupEndAction", null, Ex("GameLocationBaseStatusChanger", "room\\Forward"))),
             Hints("h1=one", "h2=two"));
@@ -284,6 +285,8 @@ namespace FenteBex.Tests
                 mgr.DataLoadCompleted += (s, e) => results.Add(e.Result);
                 Fired(mgr, 0);
                 mgr.OnItemPickupRequired(null);
+                Fired(mgr, 20);
+                Assert.Equal("k", mgr.Layers());
                 Fired(mgr, 10);
                 mgr.SavePlayingData("game.dat", key);
                 Assert.Equal(key == null, File.ReadAllText(Path.Combine(dir.Path, "game.dat")).Contains("<CurrentLocationName>hall"));
@@ -299,6 +302,7 @@ namespace FenteBex.Tests
                 Assert.False(mgr.IsItemPickuped);
                 mgr.UpdateCurrentLocation("room");
                 Assert.Equal("b", mgr.Image());
+                Assert.Equal("k", mgr.Layers());
                 Assert.Equal(new[] { GameDataEventArgs.OpeResult.SUCCESS, GameDataEventArgs.OpeResult.SUCCESS }, results);
             }
         }

@@ -35,11 +35,11 @@ namespace EscapeGameFrameWork2.Action
             {
                 bool? isIn;
 
-                // A malformed entry with the IN or EX tag still adds an empty point array, and
-                // judgePointInPolygon throws on an empty array.
+                // A malformed entry gives an empty point array and is dropped too, since
+                // judgePointInPolygon needs vertices.
                 Point[] pointList = this.parsePolyInfo(polyInfoList[i], out isIn);
 
-                if (isIn.HasValue)
+                if (isIn.HasValue && pointList.Length > 0)
                 {
                     if (isIn.Value)
                     {

@@ -2,7 +2,7 @@ using System;
 using EscapeGameFrameWork2.Event;
 using Xamarin.Forms;
 
-namespace EscapeGameFramework2.CustomControl
+namespace EscapeGameFrameWork2.CustomControl
 {
     /// <summary>
     /// This carries a single touch event. Id tells apart the pointers in a multi-touch sequence,

@@ -26,7 +26,7 @@ namespace EscapeGameFrameWork2.CustomControl
         }
 
         // Call by each platform Effect
-        public void OnTouchAction(Element element, GameTouchActionEventArgs args)
+        public void OnTouchAction(Element element, Event.GameTouchActionEventArgs args)
         {
             this.TouchAction?.Invoke(element, args);
         }

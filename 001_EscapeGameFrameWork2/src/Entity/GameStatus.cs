@@ -19,7 +19,8 @@ namespace EscapeGameFrameWork2.Entity
         private List<int> currentValIdxList;
 
         /// <summary>
-        /// Empty when the status is hidden, otherwise one image name per held value, index 0 first.
+        /// Empty when the status is hidden, otherwise one image name per held value, index 0 first;
+        /// a slot that holds -1 gives null, which the layer lists skip.
         /// </summary>
         internal string[] GetCurrentStatusImageResourceNameList
         {
@@ -31,7 +32,7 @@ namespace EscapeGameFrameWork2.Entity
                 {
                     for (int i = 0; i < this.currentValIdxList.Count; i++)
                     {
-                        currentImageResourceNameList.Add(this.initParam.StatusContentsParamList[this.currentValIdxList[i]].ImageResourceName);
+                        currentImageResourceNameList.Add(this.currentValIdxList[i] < 0 ? null : this.initParam.StatusContentsParamList[this.currentValIdxList[i]].ImageResourceName);
                     }
                 }
 
@@ -53,6 +54,11 @@ namespace EscapeGameFrameWork2.Entity
                 {
                     for (int i = 0; i < this.currentValIdxList.Count; i++)
                     {
+                        if (this.currentValIdxList[i] < 0)
+                        {
+                            currentImageResourceNameList.Add(null);
+                            continue;
+                        }
                         string strDefaultVal = this.initParam.StatusContentsParamList[this.currentValIdxList[i]].DefaultValue;
                         if (!string.IsNullOrEmpty(strDefaultVal))
                         {
@@ -94,8 +100,8 @@ namespace EscapeGameFrameWork2.Entity
         {
             if (this.initParam.Type == GameStatusType.Array)
             {
-                // An unknown value stores -1; GetCurrentValue then returns null, but the image
-                // properties would throw.
+                // An unknown value stores -1; GetCurrentValue and the image properties then give
+                // null for that slot.
                 this.currentValIdxList[index] = this.GetValueIdx(value);
             }
             else if (this.initParam.Type == GameStatusType.Queue)
@@ -232,6 +238,11 @@ namespace EscapeGameFrameWork2.Entity
 
             for (int i = 0; i < statusData.CurrentValIdxList.Count; i++)
             {
+                // A slot that holds -1 (an unknown value) is saved as it is.
+                if (statusData.CurrentValIdxList[i] < 0)
+                {
+                    continue;
+                }
                 // A value that has a DefaultValue is saved as that default, so after loading it
                 // comes back as the default value.
                 string strDefaultVal = this.initParam.StatusContentsParamList[statusData.CurrentValIdxList[i]].DefaultValue;

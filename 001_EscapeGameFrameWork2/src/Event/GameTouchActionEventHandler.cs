@@ -1,4 +1,4 @@
-using EscapeGameFramework2.CustomControl;
+using EscapeGameFrameWork2.CustomControl;
 
 namespace EscapeGameFrameWork2.Event
 {

@@ -3,7 +3,7 @@ using EscapeGameFrameWork2;
 using EscapeGameFrameWork2.Action.Executor;
 using EscapeGameFrameWork2.Entity;
 
-namespace EscapeGameFramework2.Action.Executor
+namespace EscapeGameFrameWork2.Action.Executor
 {
     /// <summary>
     /// エンティティのPOINT AND CLICKで設定されているレイヤーステータスをコピーする実行オブジェクト

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using EscapeGameFrameWork2.Entity;
-using EscapeGameFramework2.Action.Executor;
+using EscapeGameFrameWork2.Action.Executor;
 
 namespace EscapeGameFrameWork2.Action.Executor
 {
