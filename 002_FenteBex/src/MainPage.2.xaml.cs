@@ -113,7 +113,7 @@ namespace FenteBex
             {
                 if (itemImageList[i] == sender)
                 {
-                    drawBitmapToCanvas(itemImageList[i], args.Surface.Canvas, GameMgr.GetItemBaseStatusDefaultImageInfo(GameMgr.ItemNameArrayOrderByAcquiredIndex[i]), GameMgr.GetItemLayerStatusDefaultImageInfoArray(null));
+                    drawBitmapToCanvas(itemImageList[i], args.Surface.Canvas, GameMgr.GetItemBaseStatusDefaultImageInfo(GameMgr.ItemNameArrayOrderByAcquiredIndex[i]), GameMgr.GetItemLayerStatusDefaultImageInfoArray(GameMgr.ItemNameArrayOrderByAcquiredIndex[i]));
                     return;
                 }
             }
@@ -865,8 +865,9 @@ namespace FenteBex
                 using (Stream stream = (Stream)assembly.GetManifestResourceStream(baseResourcePath))
                 {
                     using (var skManagedStream = new SKManagedStream(stream))
+                    using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))
                     {
-                        canvas.DrawBitmap(SKBitmap.Decode(skManagedStream), new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView));
+                        canvas.DrawBitmap(bitmap, new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView));
                     }
                 }
             }
@@ -880,8 +881,9 @@ namespace FenteBex
                 using (Stream stream = (Stream)assembly.GetManifestResourceStream(layerResourcePath))
                 {
                     using (var skManagedStream = new SKManagedStream(stream))
+                    using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))
                     {
-                        canvas.DrawBitmap(SKBitmap.Decode(skManagedStream), (layerRes.ImageRect == null) ? new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView) : layerRes.ImageRect.ToSKRect(canvasView));
+                        canvas.DrawBitmap(bitmap, (layerRes.ImageRect == null) ? new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView) : layerRes.ImageRect.ToSKRect(canvasView));
                     }
                 }
             }
@@ -946,7 +948,11 @@ namespace FenteBex
                 if (localStorage.CheckFileExists("FenteBex.env"))
                 {
                     // The whole file is read as UTF-8 text before XML deserialization.
-                    string saveData = new StreamReader(localStorage.GetFile("FenteBex.env").Open(FileAccess.Read), Encoding.UTF8).ReadToEnd();
+                    string saveData;
+                    using (var reader = new StreamReader(localStorage.GetFile("FenteBex.env").Open(FileAccess.Read), Encoding.UTF8))
+                    {
+                        saveData = reader.ReadToEnd();
+                    }
                     var serializer = new XmlSerializer(typeof(EnvironmentData));
                     using (var sr = new StringReader(saveData))
                     {

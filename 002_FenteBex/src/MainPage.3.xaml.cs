@@ -108,21 +108,21 @@ namespace FenteBex
         public class ItemPeaceInfo: ItemListInfo
         {
             /// <summary>
-            /// These properties hide the ItemListInfo members of the same name. The inherited
-            /// GetCommandXamlString reads the base SizeIndex and Name, so values set through an
-            /// ItemPeaceInfo-typed reference are not seen by it.
+            /// These properties stand for the ItemListInfo members of the same name, so the
+            /// inherited GetCommandXamlString sees values set through an ItemPeaceInfo-typed
+            /// reference.
             /// </summary>
-            public ItemListFrame Parent { get; set; } = null;
+            public new ItemListFrame Parent { get => base.Parent; set => base.Parent = value; }
 
-            public string Name { get; set; } = "";
+            public new string Name { get => base.Name; set => base.Name = value; }
 
-            public string FrameTitle { get; set; } = "";
+            public new string FrameTitle { get => base.FrameTitle; set => base.FrameTitle = value; }
 
             public uint ColorIndex { get; set; } = 0;
 
-            public int SizeIndex { get; set; } = 0;
+            public new int SizeIndex { get => base.SizeIndex; set => base.SizeIndex = value; }
 
-            public bool Scalable { get; set; } = false;
+            public new bool Scalable { get => base.Scalable; set => base.Scalable = value; }
 
             public float MaxSize { get; set; } = 0;
 

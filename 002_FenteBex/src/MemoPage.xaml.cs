@@ -234,7 +234,10 @@ namespace FenteBex
 							{
 								completedWriteBlackPaths.Add(inProgressWriteBlackPaths[args.Id]);
 								inProgressWriteBlackPaths.Remove(args.Id);
-								this.requireTakeSnapshot();
+								if (inProgressWriteBlackPaths.Count == 0)
+								{
+									this.requireTakeSnapshot();
+								}
 							}
 							break;
 						case MemoToolModel.PaintMode.WriteRed:
@@ -242,7 +245,10 @@ namespace FenteBex
 							{
 								completedWriteRedPaths.Add(inProgressWriteRedPaths[args.Id]);
 								inProgressWriteRedPaths.Remove(args.Id);
-								this.requireTakeSnapshot();
+								if (inProgressWriteRedPaths.Count == 0)
+								{
+									this.requireTakeSnapshot();
+								}
 							}
 							break;
 						case MemoToolModel.PaintMode.Erase:
@@ -250,7 +256,10 @@ namespace FenteBex
 							{
 								completedErasePaths.Add(inProgressErasePaths[args.Id]);
 								inProgressErasePaths.Remove(args.Id);
-								this.requireTakeSnapshot();
+								if (inProgressErasePaths.Count == 0)
+								{
+									this.requireTakeSnapshot();
+								}
 							}
 							break;
 					}
@@ -305,6 +314,7 @@ namespace FenteBex
 			if (isFileReloadRequired)
 			{
 				isFileReloadRequired = false;
+				currentMemoSnapShoteBitmap?.Dispose();
 				// まずは指定ページの復元を試みる
 				var folder = new FileSystem().LocalStorage;
 				if (folder.CheckFileExists(currentSelectedPageFileName))
@@ -365,9 +375,9 @@ namespace FenteBex
 				canvas.DrawPath(path, erasePaint);
 			}
 
-			// After a stroke is released, the whole canvas is captured into the bitmap and all
-			// paths are dropped, so later frames draw one bitmap instead of an ever-growing path
-			// list.
+			// Once no finger of the released stroke's tool is still drawing, the whole canvas is
+			// captured into the bitmap and all paths are dropped, so later frames draw one bitmap
+			// instead of an ever-growing path list.
 			if (isTakeSnapshotRequired)
 			{
 				isTakeSnapshotRequired = false;
@@ -375,6 +385,7 @@ namespace FenteBex
 				canvas.Flush();
 				using (var snapshotImage = surface.Snapshot())
 				{
+					currentMemoSnapShoteBitmap?.Dispose();
 					currentMemoSnapShoteBitmap = SKBitmap.FromImage(snapshotImage);
 				}
 				// Must run only after the snapshot has been taken; clearing earlier would lose the
@@ -399,9 +410,9 @@ namespace FenteBex
 				var file = folder.CreateFile(fileName, Plugin.NetStandardStorage.Abstractions.Types.CreationCollisionOption.ReplaceExisting);
 
 				using (var stream = file.Open(FileAccess.Write))
+				using (var image = SKImage.FromBitmap(currentMemoSnapShoteBitmap))
+				using (var data = image.Encode(SKEncodedImageFormat.Png, 100))
 				{
-					var image = SKImage.FromBitmap(currentMemoSnapShoteBitmap);
-					var data = image.Encode(SKEncodedImageFormat.Png, 100);
 					data.SaveTo(stream);
 				}
 			}

@@ -25,6 +25,11 @@ namespace FenteBex
         private MainPage backPage;
 
         /// <summary>
+        /// Subscribed to the game manager only while this page is shown.
+        /// </summary>
+        private GameDataLoadCompletedEventHandler dataLoadCompleted;
+
+        /// <summary>
         /// メニューページの要素を指定しないコンストラクタです。
         /// このメソッドは呼び出してはいけません。
         /// </summary>
@@ -87,7 +92,7 @@ namespace FenteBex
             VersionStringLabel.Text = gameSystemInfo.GetAppVersionString();
 
             // ゲームデータ読込完了時に自身のフィールドを使用可能にします。
-            backPage.GameMgr.DataLoadCompleted += (s, e) =>
+            dataLoadCompleted = (s, e) =>
             {
                 SaveButton.IsEnabled = true;
                 ResetButton.IsEnabled = true;
@@ -96,6 +101,9 @@ namespace FenteBex
             // BGMのミュートスイッチがイベント発生したら、ボリューム情報も変更します。
             BgmMuteSwitch.Toggled += (s, e) => { BgmVolumeSlider.IsEnabled = !e.Value; };
             SeMuteSwitch.Toggled += (s, e) => { SeVolumeSlider.IsEnabled = !e.Value; };
+            // The bindings above toggled the switches before these handlers were attached.
+            BgmVolumeSlider.IsEnabled = !BgmMuteSwitch.IsToggled;
+            SeVolumeSlider.IsEnabled = !SeMuteSwitch.IsToggled;
 
             // 保存に関してクリックされた場合を記述しています。
 
@@ -175,11 +183,17 @@ namespace FenteBex
             updateButtonEnabled(isSaveEneabled, isResetEnabled);
         }
 
+        protected override void OnAppearing()
+        {
+            backPage.GameMgr.DataLoadCompleted += dataLoadCompleted;
+        }
+
         /// <summary>
         /// メニューページが表示されなくなる時のイベントです。
         /// </summary>
         protected override void OnDisappearing()
         {
+            backPage.GameMgr.DataLoadCompleted -= dataLoadCompleted;
             // Copies the stepper value back to the main page every time the menu disappears,
             // including when a web page is pushed on top of it, so the timeout is applied even
             // when no button other than back is used.

@@ -30,6 +30,18 @@ namespace FenteBex.Tests
             return bitmap.GetPixel(at.X, at.Y);
         }
 
+        static SKColor SlotPixel(Phone phone, int index)
+        {
+            using var bitmap = SKBitmap.FromImage(phone.Slot(index).DrawnImage);
+            return bitmap.GetPixel(bitmap.Width / 2, bitmap.Height / 2);
+        }
+
+        static SKColor ImagePixel(string name)
+        {
+            using var bitmap = SKBitmap.Decode(typeof(App).Assembly.GetManifestResourceStream($"FenteBex.Resources.Images.{name}.png"));
+            return bitmap.GetPixel(0, 0);
+        }
+
         static SKColor PagePixel(Phone phone, string file, int x, int y)
         {
             using var bitmap = SKBitmap.Decode(Path.Combine(phone.Folder, file));
@@ -334,6 +346,7 @@ namespace FenteBex.Tests
             phone.TapScene(500, 300);
             phone.TapScene(500, 150);
             phone.Press(main.CloseButton_Pressed);
+            Assert.Equal(ImagePixel("box_lid_open"), SlotPixel(phone, 1));
             phone.Press(main.DownButton_Pressed);
             phone.Press(main.RightButton_Pressed);
             phone.Tap(phone.Slot(0));
