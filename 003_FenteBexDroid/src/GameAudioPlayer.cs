@@ -20,7 +20,7 @@ namespace FenteBex.Droid
         private const float DEFAULT_VOLUME = 0.5f;
 
         /// <summary>
-        /// Holds the volume to restore while music is muted; non-null means muted.
+        /// Holds the volume at the time music was muted; non-null means muted.
         /// </summary>
         private float? backupBgmVol;
 
@@ -63,9 +63,9 @@ namespace FenteBex.Droid
                     return;
                 }
 
-                // Unmute restores the saved volume, not a value set while muted; the following
-                // assignment clears the muted state.
-                bgmPlayer.SetVolume(backupBgmVol.Value, backupBgmVol.Value);
+                // Unmute restores the current volume, including a value set while muted; the
+                // following assignment clears the muted state.
+                bgmPlayer.SetVolume(currentBgmVol, currentBgmVol);
                 backupBgmVol = null;
             }
         }
@@ -169,10 +169,12 @@ namespace FenteBex.Droid
                                          )
                                 .GetValue(null);
 
-            // Each call replaces bgmPlayer without releasing the previous player.
+            // Each call releases the previous player and replaces it; while muted the new one
+            // starts silent.
+            bgmPlayer?.Release();
             bgmPlayer = MediaPlayer.Create(Application.Context, id);
             bgmPlayer.Looping = true;
-            bgmPlayer.SetVolume(currentBgmVol, currentBgmVol);
+            bgmPlayer.SetVolume(IsBgmMuted ? MIN_VOLUME : currentBgmVol, IsBgmMuted ? MIN_VOLUME : currentBgmVol);
         }
 
         public void PrepareSeResource(string name, string resourcePath)

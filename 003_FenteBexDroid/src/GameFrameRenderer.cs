@@ -90,8 +90,14 @@ namespace FenteBex.Droid
                     break;
             }
 
-            // Leaving the event unhandled lets the normal touch processing run too.
-            e.Handled = false;
+            if (action == MotionEventActions.Down)
+            {
+                // The view's own processing gets the down too; the down is consumed so that
+                // Android sends this view the rest of the touch.
+                OnTouchEvent(e.Event);
+            }
+            // The other events go on to the normal touch processing.
+            e.Handled = action == MotionEventActions.Down;
         }
     }
 }

@@ -82,19 +82,17 @@ namespace FenteBex.Droid
 					for (pointerIndex = 0; pointerIndex < motionEvent.PointerCount; pointerIndex++)
 					{
 						id = motionEvent.GetPointerId(pointerIndex);
+						senderView.GetLocationOnScreen(twoIntArray);
+						fingerLocation = new Point(twoIntArray[0] + motionEvent.GetX(pointerIndex), twoIntArray[1] + motionEvent.GetY(pointerIndex));
 
 						// With capture on, the finger stays with this view even outside its
 						// bounds.
 						if (capture)
 						{
-							senderView.GetLocationOnScreen(twoIntArray);
-							fingerLocation = new Point(twoIntArray[0] + motionEvent.GetX(pointerIndex), twoIntArray[1] + motionEvent.GetY(pointerIndex));
 							FireEvent(this, id, GameTouchActionType.Moved, fingerLocation, true);
 						}
 						else
 						{
-							// fingerLocation still holds the action pointer's location, not that
-							// of the pointer at pointerIndex.
 							CheckForBoundaryHop(id, fingerLocation);
 
 							// The indexer throws KeyNotFoundException for an id that was never
@@ -131,17 +129,25 @@ namespace FenteBex.Droid
 
 				case MotionEventActions.Cancel:
 
-					if (capture)
+					// A cancel ends the whole gesture, so every finger in it is cancelled
+					for (pointerIndex = 0; pointerIndex < motionEvent.PointerCount; pointerIndex++)
 					{
-						FireEvent(this, id, GameTouchActionType.Cancelled, fingerLocation, false);
-					}
-					else if (idToEffectDictionary[id] != null)
-					{
-						FireEvent(idToEffectDictionary[id], id, GameTouchActionType.Cancelled, fingerLocation, false);
-					}
+						id = motionEvent.GetPointerId(pointerIndex);
+						senderView.GetLocationOnScreen(twoIntArray);
+						fingerLocation = new Point(twoIntArray[0] + motionEvent.GetX(pointerIndex), twoIntArray[1] + motionEvent.GetY(pointerIndex));
 
-					// Release the finger
-					idToEffectDictionary.Remove(id);
+						if (capture)
+						{
+							FireEvent(this, id, GameTouchActionType.Cancelled, fingerLocation, false);
+						}
+						else if (idToEffectDictionary[id] != null)
+						{
+							FireEvent(idToEffectDictionary[id], id, GameTouchActionType.Cancelled, fingerLocation, false);
+						}
+
+						// Release the finger
+						idToEffectDictionary.Remove(id);
+					}
 					break;
 			}
 		}

@@ -297,6 +297,7 @@ namespace Android.Media
         public int ResourceId { get; private set; }
         public bool Looping { get; set; }
         public bool IsPlaying { get; private set; }
+        public bool IsReleased { get; private set; }
         public int CurrentPosition { get; private set; }
         public float LeftVolume { get; private set; } = 1f;
         public float RightVolume { get; private set; } = 1f;
@@ -319,6 +320,12 @@ namespace Android.Media
         public void Pause() => IsPlaying = false;
 
         public void SeekTo(int msec) => CurrentPosition = msec;
+
+        public void Release()
+        {
+            IsPlaying = false;
+            IsReleased = true;
+        }
     }
 
     /// <summary>A sound-effect pool that keeps the sounds it loaded and those it played.</summary>

@@ -158,8 +158,9 @@ namespace Xamarin.Forms.Platform.Android
             return true;
         }
 
+        /// <summary>Whether the view's own processing takes a down; of the gesture recognizers, Xamarin.Forms serves only its own.</summary>
         static bool HasDefaultBehaviour(VisualElement element) =>
-            element is Button || element is Switch || element is Slider || element is Stepper || element is Picker || element is View v && v.GestureRecognizers.Count > 0;
+            element is Button || element is Switch || element is Slider || element is Stepper || element is Picker || element is View v && v.GestureRecognizers.OfType<GestureRecognizer>().Any();
 
         /// <summary>
         /// One finger event at a screen point. A down goes to the deepest view, then up through the

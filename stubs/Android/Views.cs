@@ -16,29 +16,33 @@ namespace Android.Views
         PointerUp = 6
     }
 
-    /// <summary>One finger's event, in the coordinates of the view that receives it.</summary>
+    /// <summary>The event of the fingers on a view, in the coordinates of that view.</summary>
     public class MotionEvent : Java.Lang.Object
     {
-        readonly float x, y;
-        readonly int pointerId;
+        readonly (int Id, float X, float Y)[] pointers;
 
         public MotionEvent(MotionEventActions action, float x, float y, int pointerId = 0)
+            : this(action, 0, (pointerId, x, y))
+        {
+        }
+
+        /// <summary>Several fingers; actionIndex is the one that a PointerDown or PointerUp is about.</summary>
+        public MotionEvent(MotionEventActions action, int actionIndex, params (int Id, float X, float Y)[] pointers)
         {
             Action = action;
-            this.x = x;
-            this.y = y;
-            this.pointerId = pointerId;
+            ActionIndex = actionIndex;
+            this.pointers = pointers;
         }
 
         public MotionEventActions Action { get; }
         public MotionEventActions ActionMasked => Action;
-        public int ActionIndex => 0;
-        public int PointerCount => 1;
-        public int GetPointerId(int pointerIndex) => pointerId;
-        public float GetX() => x;
-        public float GetY() => y;
-        public float GetX(int pointerIndex) => x;
-        public float GetY(int pointerIndex) => y;
+        public int ActionIndex { get; }
+        public int PointerCount => pointers.Length;
+        public int GetPointerId(int pointerIndex) => pointers[pointerIndex].Id;
+        public float GetX() => pointers[0].X;
+        public float GetY() => pointers[0].Y;
+        public float GetX(int pointerIndex) => pointers[pointerIndex].X;
+        public float GetY(int pointerIndex) => pointers[pointerIndex].Y;
     }
 
     public class View : Java.Lang.Object

@@ -173,7 +173,7 @@ namespace AndroidDevice
                 sb.AppendLine($"dialog \"{d.Title}\" \"{d.Message}\" buttons: {string.Join(" | ", d.Buttons.Select(x => x.Key))}");
             }
             var raw = typeof(Resource.Raw).GetFields().ToDictionary(f => (int)f.GetValue(null), f => f.Name);
-            foreach (var m in MediaPlayer.Created)
+            foreach (var m in MediaPlayer.Created.Where(m => !m.IsReleased))
             {
                 sb.AppendLine($"music {raw[m.ResourceId]} {(m.IsPlaying ? "playing" : "stopped")} volume {m.LeftVolume:0.##}{(m.Looping ? " looping" : "")}");
             }

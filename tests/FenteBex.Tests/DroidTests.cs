@@ -18,7 +18,7 @@ namespace FenteBex.Tests
     public class DroidTests
     {
         [Fact]
-        public void AudioPlayerClampsBgmVolumeRestoresItAfterMuteAndPlaysNoMutedOrUnknownSe()
+        public void AudioPlayerClampsBgmVolumeKeepsItThroughMuteAndANewTrackAndPlaysNoMutedOrUnknownSe()
         {
             using var phone = new Phone();
             var player = new GameAudioPlayer();
@@ -36,10 +36,21 @@ namespace FenteBex.Tests
             player.BgmVolume = 0.75;
             Assert.Equal(0f, bgm.LeftVolume);
             player.IsBgmMuted = false;
-            Assert.Equal(0.25f, bgm.LeftVolume);
+            Assert.Equal(0.75f, bgm.LeftVolume);
             player.PlayBgm();
             player.StopBgm();
             Assert.False(bgm.IsPlaying);
+
+            player.PlayBgm();
+            player.IsBgmMuted = true;
+            player.PrepareBgmResource("bgm_room.wav");
+            var next = MediaPlayer.Created.Last();
+            Assert.True(bgm.IsReleased);
+            Assert.False(bgm.IsPlaying);
+            player.PlayBgm();
+            Assert.Equal(0f, next.LeftVolume);
+            player.IsBgmMuted = false;
+            Assert.Equal(0.75f, next.LeftVolume);
 
             player.PlaySe("Unknown");
             player.IsSeMuted = true;
@@ -81,7 +92,7 @@ namespace FenteBex.Tests
             var box = new BoxView { WidthRequest = 100, HeightRequest = 100, HorizontalOptions = LayoutOptions.Start };
             var log = new List<string>();
             var effect = new EscapeGameFrameWork2.CustomControl.GameTouchEffect { Capture = capture };
-            effect.TouchAction += (s, e) => log.Add($"{name}:{e.Type}");
+            effect.TouchAction += (s, e) => log.Add($"{name}{e.Id}:{e.Type}");
             box.Effects.Add(effect);
             return (box, log);
         }
@@ -101,14 +112,63 @@ namespace FenteBex.Tests
             phone.Screen.Touch(MotionEventActions.Down, X(a), Y(a));
             phone.Screen.Touch(MotionEventActions.Move, X(b), Y(b));
             phone.Screen.Touch(MotionEventActions.Up, X(b), Y(b));
-            Assert.Equal(new[] { "a:Pressed", "a:Exited" }, logA);
-            Assert.Equal(new[] { "b:Entered", "b:Moved", "b:Released" }, logB);
+            Assert.Equal(new[] { "a0:Pressed", "a0:Exited" }, logA);
+            Assert.Equal(new[] { "b0:Entered", "b0:Moved", "b0:Released" }, logB);
 
             phone.Screen.Touch(MotionEventActions.Down, X(c), Y(c));
             phone.Screen.Touch(MotionEventActions.Move, X(a), Y(a));
             phone.Screen.Touch(MotionEventActions.Up, X(a), Y(a));
-            Assert.Equal(new[] { "c:Pressed", "c:Moved", "c:Released" }, logC);
+            Assert.Equal(new[] { "c0:Pressed", "c0:Moved", "c0:Released" }, logC);
             Assert.Equal(2, logA.Count);
+        }
+
+        [Fact]
+        public void TouchEffectMovesEachFingerByItsOwnPlaceAndACancelEndsEveryFinger()
+        {
+            using var phone = new Phone();
+            var (a, logA) = Touchable(false, "a");
+            var (b, logB) = Touchable(false, "b");
+            phone.Main.Navigation.PushModalAsync(new ContentPage { Content = new StackLayout { Spacing = 0, Children = { a, b } } });
+            phone.Screen.Sync();
+            var view = phone.Screen.RendererOf(a).View;
+            float inB = phone.Screen.BoundsOf(b).Top - phone.Screen.BoundsOf(a).Top + 10;
+            void Send(MotionEventActions action, int index, params (int, float, float)[] fingers) =>
+                view.DispatchTouchEvent(new MotionEvent(action, index, fingers));
+
+            Send(MotionEventActions.Down, 0, (0, 10, 10));
+            Send(MotionEventActions.PointerDown, 1, (0, 10, 10), (1, 20, 20));
+            Send(MotionEventActions.Move, 0, (0, 10, 12), (1, 20, inB));
+            Assert.Equal(new[] { "a0:Pressed", "a1:Pressed", "a0:Moved", "a1:Exited" }, logA);
+            Assert.Equal(new[] { "b1:Entered", "b1:Moved" }, logB);
+
+            Send(MotionEventActions.Cancel, 0, (0, 10, 12), (1, 20, inB));
+            Assert.Equal("a0:Cancelled", logA.Last());
+            Assert.Equal("b1:Cancelled", logB.Last());
+            Send(MotionEventActions.Down, 0, (1, 10, 10));
+            Send(MotionEventActions.Up, 0, (1, 10, 10));
+            Assert.Equal(new[] { "a1:Pressed", "a1:Released" }, logA.TakeLast(2));
+        }
+
+        [Fact]
+        public void FramesAndItemCanvasesRunTheGamePressAndReleaseCommands()
+        {
+            using var phone = new Phone();
+            var log = new List<string>();
+            Xamarin.Forms.View Pressable(Xamarin.Forms.View view, string name)
+            {
+                view.HeightRequest = 100;
+                view.GestureRecognizers.Add(new GamePressedGestureRecognizer { Command = new Command(() => log.Add(name + ":pressed")) });
+                view.GestureRecognizers.Add(new GameReleasedGestureRecognizer { Command = new Command(() => log.Add(name + ":released")) });
+                return view;
+            }
+            var views = new[] { Pressable(new Frame(), "frame"), Pressable(new GameItemCanvasView(), "canvas") };
+            phone.Main.Navigation.PushModalAsync(new ContentPage { Content = new StackLayout { Children = { views[0], views[1] } } });
+            foreach (var view in views)
+            {
+                var bounds = phone.Screen.BoundsOf(view);
+                phone.Device.Tap(bounds.Left + 10, bounds.Top + 10);
+            }
+            Assert.Equal(new[] { "frame:pressed", "frame:released", "canvas:pressed", "canvas:released" }, log);
         }
 
         [Fact]
