@@ -639,19 +639,18 @@ namespace EscapeGameFrameWork2
                     return;
                 }
                 string xmlText = null;
+                string fileText;
+                using (var reader = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8))
+                {
+                    fileText = reader.ReadToEnd();
+                }
                 if (key == null)
                 {
-                    using (var reader = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8))
-                    {
-                        xmlText = reader.ReadToEnd();
-                    }
+                    xmlText = fileText;
                 }
                 else
                 {
-                    using (var reader = new StreamReader(file.Open(FileAccess.Read), System.Text.Encoding.UTF8))
-                    {
-                        xmlText = GameCrypto.Decrypt(reader.ReadToEnd(), key);
-                    }
+                    xmlText = GameCrypto.Decrypt(fileText, key);
                 }
 
                 XmlSerializer serializer = new XmlSerializer(typeof(GameWorldData));

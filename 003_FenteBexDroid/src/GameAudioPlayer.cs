@@ -174,7 +174,8 @@ namespace FenteBex.Droid
             bgmPlayer?.Release();
             bgmPlayer = MediaPlayer.Create(Application.Context, id);
             bgmPlayer.Looping = true;
-            bgmPlayer.SetVolume(IsBgmMuted ? MIN_VOLUME : currentBgmVol, IsBgmMuted ? MIN_VOLUME : currentBgmVol);
+            float volume = IsBgmMuted ? MIN_VOLUME : currentBgmVol;
+            bgmPlayer.SetVolume(volume, volume);
         }
 
         public void PrepareSeResource(string name, string resourcePath)
