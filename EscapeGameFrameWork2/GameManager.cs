@@ -387,8 +387,7 @@ namespace EscapeGameFrameWork2
             {
                 // Most recently acquired first; items never acquired keep a negative index and so
                 // come last, but are still included.
-                IEnumerable<string> itemNameArray = this.ItemList.Values.OrderByDescending(i => i.AcquiredIndex).Select(i => i.Name);
-                return itemNameArray.ToArray();
+                return this.ItemList.Values.OrderByDescending(i => i.AcquiredIndex).Select(i => i.Name).ToArray();
             }
         }
 

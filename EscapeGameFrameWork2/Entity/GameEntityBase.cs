@@ -131,13 +131,13 @@ namespace EscapeGameFrameWork2.Entity
             // Anything unmatched reacts to taps and timers.
             foreach (GameActionParam actionParam in initParam.ActionList)
             {
-                GameActionBase weainAction = GameActionFactory.Create(actionParam, mgr);
-                if (weainAction is GameUpMoveAction) this.upMoveActionList.Add(weainAction);
-                else if (weainAction is GameDownMoveAction) this.downMoveActionList.Add(weainAction);
-                else if (weainAction is GameLeftMoveAction) this.leftMoveActionList.Add(weainAction);
-                else if (weainAction is GameRightMoveAction) this.rightMoveActionList.Add(weainAction);
-                else if (weainAction is GameItemPickupEndAction) this.itemPickupEndActionList.Add(weainAction);
-                else this.actionList.Add(weainAction);
+                GameActionBase action = GameActionFactory.Create(actionParam, mgr);
+                if (action is GameUpMoveAction) this.upMoveActionList.Add(action);
+                else if (action is GameDownMoveAction) this.downMoveActionList.Add(action);
+                else if (action is GameLeftMoveAction) this.leftMoveActionList.Add(action);
+                else if (action is GameRightMoveAction) this.rightMoveActionList.Add(action);
+                else if (action is GameItemPickupEndAction) this.itemPickupEndActionList.Add(action);
+                else this.actionList.Add(action);
             }
         }
 

@@ -36,8 +36,7 @@ namespace EscapeGameFrameWork2.Entity
 
         internal GameLocationData GetStorageData()
         {
-            GameLocationData retData = new GameLocationData(base.GetStorageData());
-            return retData;
+            return new GameLocationData(base.GetStorageData());
         }
 
         internal void SetStorageData(GameLocationData gameLocationData)

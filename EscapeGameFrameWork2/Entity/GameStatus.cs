@@ -147,9 +147,6 @@ namespace EscapeGameFrameWork2.Entity
 
             this.currentValIdxList = new List<int>();
 
-            // This assigns the list back to itself, so initParam is left unchanged.
-            this.initParam.StatusContentsParamList = param.StatusContentsParamList;
-
             // Reset fills currentValIdxList, so it must run before any getter touches the list.
             this.Reset();
         }

@@ -57,9 +57,9 @@ namespace EscapeGameFrameWork2.Util
                 bytesStreaming[i] = Byte.Parse(encryptedString.Substring(i * 3, 3));
             }
             int keyCounter = 0;
-            for (int i2 = 0; i2 < bytesStreaming.Length; i2++)
+            for (int i = 0; i < bytesStreaming.Length; i++)
             {
-                bytesStreaming[i2] = (byte)(bytesStreaming[i2] ^ bytesEncryptKey[keyCounter]);
+                bytesStreaming[i] = (byte)(bytesStreaming[i] ^ bytesEncryptKey[keyCounter]);
                 keyCounter = (keyCounter + 1) % bytesEncryptKey.Length;
             }
             return Encoding.Unicode.GetString(bytesStreaming, 0, bytesStreaming.Length);
