@@ -136,13 +136,13 @@ namespace FenteBex
             var fileSystem = new Plugin.NetStandardStorage.Implementations.FileSystem();
             // The ".adt" file is the auto-suspend save that the auto-save resume branch later
             // loads. The name must stay the same as the one passed to LoadPlayingData.
-            if (fileSystem.LocalStorage.CheckFileExists("FenteBex.adt"))
+            if (fileSystem.LocalStorage.CheckFileExists(Constants.AUTODATA_FILENAME))
             {
                 startLabels.Add(AppResources.StartActionAutoSavePointButtonLabel);
             }
             // The ".dat" file is the manual save point. This is checked after ".adt", so when both
             // exist the auto save is listed before the manual one.
-            if (fileSystem.LocalStorage.CheckFileExists("FenteBex.dat"))
+            if (fileSystem.LocalStorage.CheckFileExists(Constants.DATA_FILENAME))
             {
                 startLabels.Add(AppResources.StartActionManualSavePointButtonLabel);
             }
@@ -193,12 +193,12 @@ namespace FenteBex
             else if (string.Equals(result, AppResources.StartActionAutoSavePointButtonLabel))
             {
                 // 自動中断地点からの再開
-                GameMgr.LoadPlayingData("FenteBex.adt");
+                GameMgr.LoadPlayingData(Constants.AUTODATA_FILENAME);
             }
             else if (string.Equals(result, AppResources.StartActionManualSavePointButtonLabel))
             {
                 // 任意セーブ地点からの再開
-                GameMgr.LoadPlayingData("FenteBex.dat");
+                GameMgr.LoadPlayingData(Constants.DATA_FILENAME);
             }
         }
 
@@ -212,7 +212,7 @@ namespace FenteBex
             // BGM終了
             GameMgr.StopBgm();
             // SE拍手
-            GameMgr.PlaySe("Applause");
+            GameMgr.PlaySe(Constants.ENDING_SE);
 
             // ヒントボタンを非表示
             HintButton.IsVisible = false;

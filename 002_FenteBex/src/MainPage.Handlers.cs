@@ -433,7 +433,7 @@ namespace FenteBex
             CloseButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
             // The blink resets all buttons after 100 ms, not just this one. The timer callback
             // returns false, so it runs only once.
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -451,7 +451,7 @@ namespace FenteBex
         private void handleUpButtonPushed()
         {
             UpButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -480,7 +480,7 @@ namespace FenteBex
             {
                 DownButtonEndInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
             }
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -496,7 +496,7 @@ namespace FenteBex
         private void handleLeftButtonPushed()
         {
             LeftButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -512,7 +512,7 @@ namespace FenteBex
         private void handleRightButtonPushed()
         {
             RightButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -528,7 +528,7 @@ namespace FenteBex
         private void handleMemoButtonPushed()
         {
             MemoButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -548,7 +548,7 @@ namespace FenteBex
         private void handleMenuButtonPushed()
         {
             MenuButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -566,7 +566,7 @@ namespace FenteBex
         private void handleHintButtonPushed()
         {
             HintButtonInner.BackgroundColor = (Color)Resources["ButtonBlinkColor"];
-            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 100), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(Constants.BUTTON_BLINK_MS), () =>
             {
                 clearButtonBackgroundColor();
                 return false;
@@ -816,7 +816,7 @@ namespace FenteBex
             }
             if (isAutoSaveEnabled)
             {
-                GameMgr.SavePlayingData("FenteBex.adt", null, false);
+                GameMgr.SavePlayingData(Constants.AUTODATA_FILENAME, null, false);
             }
         }
 
@@ -839,19 +839,19 @@ namespace FenteBex
             // other axis. For example, a 2048 x 1000 view gives expandWidth 2.0 and expandHeight
             // about 1.736. Height wins, so PacOriginX = 1024 - (1024 * 1.736) / 2, which is about
             // 135, and PacOriginY = 0.
-            double expandWidth = (float)viewWidth / (float)1024;
-            double expandHeight = (float)viewHeight / (float)576;
+            double expandWidth = (float)viewWidth / (float)Constants.IMAGE_PX_WIDTH;
+            double expandHeight = (float)viewHeight / (float)Constants.IMAGE_PX_HEIGHT;
             if (expandWidth > expandHeight)
             {
                 canvasView.Expand = expandHeight;
-                canvasView.PacOriginX = (float)viewWidth / 2 - (1024 * canvasView.Expand) / 2;;
+                canvasView.PacOriginX = (float)viewWidth / 2 - (Constants.IMAGE_PX_WIDTH * canvasView.Expand) / 2;
                 canvasView.PacOriginY = 0;
             }
             else
             {
                 canvasView.Expand = expandWidth;
                 canvasView.PacOriginX = 0;
-                canvasView.PacOriginY = (float)viewHeight / 2 - (576 * canvasView.Expand) / 2;
+                canvasView.PacOriginY = (float)viewHeight / 2 - (Constants.IMAGE_PX_HEIGHT * canvasView.Expand) / 2;
             }
 
             IGameSystemInfo info = DependencyService.Get<IGameSystemInfo>(DependencyFetchTarget.GlobalInstance);
@@ -867,7 +867,7 @@ namespace FenteBex
                     using (var skManagedStream = new SKManagedStream(stream))
                     using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))
                     {
-                        canvas.DrawBitmap(bitmap, new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView));
+                        canvas.DrawBitmap(bitmap, new GameImageRect { X = 0f, Y = 0f, Width = (float)Constants.IMAGE_PX_WIDTH, Height = (float)Constants.IMAGE_PX_HEIGHT }.ToSKRect(canvasView));
                     }
                 }
             }
@@ -883,7 +883,7 @@ namespace FenteBex
                     using (var skManagedStream = new SKManagedStream(stream))
                     using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))
                     {
-                        canvas.DrawBitmap(bitmap, (layerRes.ImageRect == null) ? new GameImageRect { X = 0f, Y = 0f, Width = 1024f, Height = 576f }.ToSKRect(canvasView) : layerRes.ImageRect.ToSKRect(canvasView));
+                        canvas.DrawBitmap(bitmap, (layerRes.ImageRect == null) ? new GameImageRect { X = 0f, Y = 0f, Width = (float)Constants.IMAGE_PX_WIDTH, Height = (float)Constants.IMAGE_PX_HEIGHT }.ToSKRect(canvasView) : layerRes.ImageRect.ToSKRect(canvasView));
                     }
                 }
             }
@@ -945,11 +945,11 @@ namespace FenteBex
             {
                 IFolder localStorage = new Plugin.NetStandardStorage.Implementations.FileSystem().LocalStorage;
                 // The settings are always read from this fixed file name in local storage.
-                if (localStorage.CheckFileExists("FenteBex.env"))
+                if (localStorage.CheckFileExists(Constants.ENV_FILENAME))
                 {
                     // The whole file is read as UTF-8 text before XML deserialization.
                     string saveData;
-                    using (var reader = new StreamReader(localStorage.GetFile("FenteBex.env").Open(FileAccess.Read), Encoding.UTF8))
+                    using (var reader = new StreamReader(localStorage.GetFile(Constants.ENV_FILENAME).Open(FileAccess.Read), Encoding.UTF8))
                     {
                         saveData = reader.ReadToEnd();
                     }

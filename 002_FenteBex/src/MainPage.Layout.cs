@@ -291,8 +291,8 @@ namespace FenteBex
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                WidthRequest = 1024,
-                HeightRequest = 576,
+                WidthRequest = Constants.IMAGE_PX_WIDTH,
+                HeightRequest = Constants.IMAGE_PX_HEIGHT,
                 Margin = new OnPlatform<Thickness>
                 {
                     Android = new Thickness(2, 2, 2, 2),

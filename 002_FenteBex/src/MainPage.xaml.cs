@@ -184,7 +184,7 @@ namespace FenteBex
             // The player must be initialized before the resource loop below, because Bgm and Se
             // entries are handed to it as they are read.
             audioPlayer.Initialize();
-            using (Stream resStream = assembly.GetManifestResourceStream("FenteBex.Resources.GameResource.xml")) {
+            using (Stream resStream = assembly.GetManifestResourceStream(Constants.GAMERESOURCE_FILEPATH)) {
                 using (StreamReader resSr = new StreamReader(resStream)) {
                     XmlSerializer resDz = new XmlSerializer(typeof(List<GameResourceParam>));
                     List<GameResourceParam> resDataGrpc = (List<GameResourceParam>)resDz.Deserialize(resSr);
@@ -234,8 +234,8 @@ namespace FenteBex
             GameMgr.ItemNotAcquireImageInfo = new GameResourceParam()
             {
                 Type = GameResourceType.Image,
-                Name = "ItemNotAcquired",
-                Uri = "FenteBex.Resources.Images.Items.notacquired.jpg"
+                Name = Constants.ITEM_NOT_ACQUIRED_IMAGE_NAME,
+                Uri = Constants.ITEM_NOT_ACQUIRED_IMAGE_URI
             };
                 
             // All handlers are attached before the start-up code at the end of the constructor
@@ -289,11 +289,11 @@ namespace FenteBex
                 };
 
                 IFileSystem fileSystem = new FileSystem();
-                if (fileSystem.LocalStorage.CheckFileExists("FenteBex.adt")) {
+                if (fileSystem.LocalStorage.CheckFileExists(Constants.AUTODATA_FILENAME)) {
                     actionSheetOptions.Add(AppResources.StartActionAutoSavePointButtonLabel);
                 }
 
-                if (fileSystem.LocalStorage.CheckFileExists("FenteBex.dat")) {
+                if (fileSystem.LocalStorage.CheckFileExists(Constants.DATA_FILENAME)) {
                     actionSheetOptions.Add(AppResources.StartActionManualSavePointButtonLabel);
                 }
 
@@ -323,9 +323,9 @@ namespace FenteBex
                 } else if (string.Equals(selectAction, AppResources.StartActionAutoSavePointButtonLabel)) {
                     // Loading enables the buttons only through DataLoadCompleted; a failed load
                     // leaves them disabled and shows a message instead.
-                    GameMgr.LoadPlayingData("FenteBex.adt", null);
+                    GameMgr.LoadPlayingData(Constants.AUTODATA_FILENAME, null);
                 } else if (string.Equals(selectAction, AppResources.StartActionManualSavePointButtonLabel)) {
-                    GameMgr.LoadPlayingData("FenteBex.dat", null);
+                    GameMgr.LoadPlayingData(Constants.DATA_FILENAME, null);
                 }
             };
             // After the escape, saving, item operation and auto save are turned off, but reset
@@ -333,7 +333,7 @@ namespace FenteBex
             GameMgr.Ended += (s, e) =>
             {
                 GameMgr.StopBgm();
-                GameMgr.PlaySe("Applause");
+                GameMgr.PlaySe(Constants.ENDING_SE);
                 HintButton.IsVisible = false;
                 MemoButton.IsVisible = false;
                 isSaveEnabled = false;
@@ -398,7 +398,7 @@ namespace FenteBex
             
             // The inventory grid has a fixed 20 slots; the list indexes match the slot numbers
             // passed as command parameters, so the four lists must keep the same order and length.
-            for (int i = 0; i < 20; i++) {
+            for (int i = 0; i < Constants.MAX_ITEM_NUM; i++) {
 
                 rootScrollGrid.RowDefinitions.Add(
                     new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) }
@@ -406,7 +406,7 @@ namespace FenteBex
 
                 // 1024 by 576 is a 16:9 request; the unit's height is bound to its width times
                 // 576/1024, so a 300-wide unit is about 168.75 high.
-                var itemImageView = new GameItemCanvasView { WidthRequest = 1024, HeightRequest = 576 };
+                var itemImageView = new GameItemCanvasView { WidthRequest = Constants.IMAGE_PX_WIDTH, HeightRequest = Constants.IMAGE_PX_HEIGHT };
                 itemImageView.VerticalOptions = LayoutOptions.CenterAndExpand;
                 itemImageView.HorizontalOptions = LayoutOptions.CenterAndExpand;
                 itemImageView.PaintSurface += this.ItemView_PaintSurfaceRequired;
@@ -438,7 +438,7 @@ namespace FenteBex
                         "Width",
                         BindingMode.Default,
                         new GameDoubleMultiplierConverter(),
-                        576.0 / 1024.0,
+                        Constants.IMAGE_PX_HEIGHT / Constants.IMAGE_PX_WIDTH,
                         null,
                         itemUnitView
                     )
@@ -507,7 +507,7 @@ namespace FenteBex
             isSaveEnabled = false;
             isResetEnabled = false;
             itemButtonOperate = false;
-            this.loadEnvironmentData("FenteBex.env", this.GetType().FullName);
+            this.loadEnvironmentData(Constants.ENV_FILENAME, this.GetType().FullName);
         }
     }
 }

@@ -61,7 +61,7 @@ namespace FenteBex
 		/// Picker indices 0 to 9 map to files Page_1.png through Page_10.png; index 2 gives
 		/// Page_3.png.
 		/// </summary>
-		private string currentSelectedPageFileName => $"Page_{this.PagePicker.SelectedIndex + 1}.png";
+		private string currentSelectedPageFileName => string.Format(Constants.MEMO_PAGE_FILENAME_FORMAT, this.PagePicker.SelectedIndex + 1);
 
 		private bool isTakeSnapshotRequired = false;
 		private bool isFileReloadRequired = false;
@@ -131,11 +131,11 @@ namespace FenteBex
 				reloadCurrentPageMemo();
 			};
 			// Picker利用
-			for (int i = 1; i <= 10; i++)
+			for (int i = 1; i <= Constants.MAX_MEMO_PAGE_NUM; i++)
 			{
 				// 2桁に統一して見せる
 				var index = String.Format("{0, 2}", i);
-				PagePicker.Items.Add(" Page : " + index + " ");
+				PagePicker.Items.Add(" " + Constants.MEMO_PAGE_NAME_PREFIX + index + " ");
 			}
 			// 現在指しているページから
 			PagePicker.SelectedIndex = backPage.CurrentSelectedMemoPageIndex;

@@ -113,7 +113,7 @@ namespace FenteBex
                     AppResources.OkText, AppResources.CancelText);
                 if (result)
                 {
-                    backPage.GameMgr.SavePlayingData("FenteBex.dat");
+                    backPage.GameMgr.SavePlayingData(Constants.DATA_FILENAME);
                     // ゲームデータを保存したら、メニューページを閉じます。
                     await Navigation.PopModalAsync();
                 }
@@ -127,7 +127,7 @@ namespace FenteBex
                 {
                     // The manual save file and the auto-save file are kept apart, so loading one
                     // never touches the other.
-                    backPage.GameMgr.LoadPlayingData("FenteBex.dat");
+                    backPage.GameMgr.LoadPlayingData(Constants.DATA_FILENAME);
                     // ゲームデータを読み込んだら、メニューページを閉じます。
                     await Navigation.PopModalAsync();
                 }
@@ -138,7 +138,7 @@ namespace FenteBex
                     AppResources.OkText, AppResources.CancelText);
                 if (result)
                 {
-                    backPage.GameMgr.LoadPlayingData("FenteBex.adt");
+                    backPage.GameMgr.LoadPlayingData(Constants.AUTODATA_FILENAME);
                     // ゲームデータを読み込んだら、メニューページを閉じます。
                     await Navigation.PopModalAsync();
                 }
@@ -217,7 +217,7 @@ namespace FenteBex
                 var fileSystem = new FileSystem();
                 // ReplaceExisting overwrites the previous environment file, so only the latest
                 // settings are kept.
-                var environmentDataFile = fileSystem.LocalStorage.CreateFile("FenteBex.env", Plugin.NetStandardStorage.Abstractions.Types.CreationCollisionOption.ReplaceExisting);
+                var environmentDataFile = fileSystem.LocalStorage.CreateFile(Constants.ENV_FILENAME, Plugin.NetStandardStorage.Abstractions.Types.CreationCollisionOption.ReplaceExisting);
                 EnvironmentData environmentData = new EnvironmentData()
                 {
                     IsBgmMuted = BgmMuteSwitch.IsToggled,
@@ -250,8 +250,8 @@ namespace FenteBex
             ResetButton.IsEnabled = isResetEnabled;
             // The load buttons are enabled only when their file already exists in local storage,
             // checked once when the page is built.
-            LoadButton.IsEnabled = new FileSystem().LocalStorage.CheckFileExists("FenteBex.dat");
-            LoadFromAutoButton.IsEnabled = new FileSystem().LocalStorage.CheckFileExists("FenteBex.adt");
+            LoadButton.IsEnabled = new FileSystem().LocalStorage.CheckFileExists(Constants.DATA_FILENAME);
+            LoadFromAutoButton.IsEnabled = new FileSystem().LocalStorage.CheckFileExists(Constants.AUTODATA_FILENAME);
         }
 
     }
