@@ -230,7 +230,7 @@ namespace FenteBex
             isAutoSaveEnabled = false;
 
             // 2秒遅れ
-            Device.StartTimer(TimeSpan.FromMilliseconds((double)2000), () =>
+            Device.StartTimer(TimeSpan.FromMilliseconds(2000), () =>
             {
                 // DependencyServiceからIRequireReviewの実装クラスを取得
                 var requireReview = DependencyService.Get<IRequireReview>();
@@ -319,7 +319,7 @@ namespace FenteBex
 
             // Builds the rect from left, top, right, bottom, not from width and height. For
             // example, origin 10, X 5, Expand 2 and Width 20 give x 20 and maxX 60.
-            return new SKRect((float)x, (float)y, (float)maxX, (float)maxY);
+            return new SKRect(x, y, maxX, maxY);
         }
     }
 

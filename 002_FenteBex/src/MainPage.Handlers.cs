@@ -723,9 +723,9 @@ namespace FenteBex
         {
             if (itemName == null)
             {
-                foreach (GameItemCanvasView itemIma in itemImageList)
+                foreach (GameItemCanvasView itemImage in itemImageList)
                 {
-                    itemIma.InvalidateSurface();
+                    itemImage.InvalidateSurface();
                 }
             }
 
@@ -862,7 +862,7 @@ namespace FenteBex
             if (baseRes != null)
             {
                 string baseResourcePath = baseRes.Uri;
-                using (Stream stream = (Stream)assembly.GetManifestResourceStream(baseResourcePath))
+                using (Stream stream = assembly.GetManifestResourceStream(baseResourcePath))
                 {
                     using (var skManagedStream = new SKManagedStream(stream))
                     using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))
@@ -878,7 +878,7 @@ namespace FenteBex
             foreach (GameResourceParam layerRes in layerResList)
             {
                 string layerResourcePath = layerRes.Uri;
-                using (Stream stream = (Stream)assembly.GetManifestResourceStream(layerResourcePath))
+                using (Stream stream = assembly.GetManifestResourceStream(layerResourcePath))
                 {
                     using (var skManagedStream = new SKManagedStream(stream))
                     using (SKBitmap bitmap = SKBitmap.Decode(skManagedStream))

@@ -61,8 +61,7 @@ namespace FenteBex
                 // give ClickItemMiddleCommand="{Binding ClickItemMiddleCommand}"
                 // CommandParameter="1,key". Name is inserted unescaped, so a quote or comma in it
                 // changes the attribute text or how the parameter splits.
-                string xaml_string = $"{command_name}=\"{{Binding {command_name}}}\" CommandParameter=\"{SizeIndex},{this.Name}\"";
-                return xaml_string;
+                return $"{command_name}=\"{{Binding {command_name}}}\" CommandParameter=\"{SizeIndex},{this.Name}\"";
             }
         }
 
@@ -100,8 +99,7 @@ namespace FenteBex
 
                 // This uses the same format and the same 0 to 2 rule as the base, with "List" in
                 // each command name.
-                string xaml_string = $"{command_name}=\"{{Binding {command_name}}}\" CommandParameter=\"{SizeIndex},{this.Name}\"";
-                return xaml_string;
+                return $"{command_name}=\"{{Binding {command_name}}}\" CommandParameter=\"{SizeIndex},{this.Name}\"";
             }
         }
 

@@ -187,8 +187,8 @@ namespace FenteBex
             using (Stream resStream = assembly.GetManifestResourceStream(Constants.GAMERESOURCE_FILEPATH)) {
                 using (StreamReader resSr = new StreamReader(resStream)) {
                     XmlSerializer resDz = new XmlSerializer(typeof(List<GameResourceParam>));
-                    List<GameResourceParam> resDataGrpc = (List<GameResourceParam>)resDz.Deserialize(resSr);
-                    foreach (var item in resDataGrpc) {
+                    List<GameResourceParam> resDataList = (List<GameResourceParam>)resDz.Deserialize(resSr);
+                    foreach (var item in resDataList) {
                         // Only Image entries are kept for GameManager; Bgm and Se entries go
                         // straight to the audio player, and any other type is dropped. A duplicate
                         // image Name makes Dictionary.Add throw.

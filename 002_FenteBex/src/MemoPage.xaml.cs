@@ -65,7 +65,7 @@ namespace FenteBex
 
 		private bool isTakeSnapshotRequired = false;
 		private bool isFileReloadRequired = false;
-		private SKBitmap currentMemoSnapShoteBitmap = null;
+		private SKBitmap currentMemoSnapshotBitmap = null;
 
 		private MainPage backPage;
 
@@ -314,7 +314,7 @@ namespace FenteBex
 			if (isFileReloadRequired)
 			{
 				isFileReloadRequired = false;
-				currentMemoSnapShoteBitmap?.Dispose();
+				currentMemoSnapshotBitmap?.Dispose();
 				// まずは指定ページの復元を試みる
 				var folder = new FileSystem().LocalStorage;
 				if (folder.CheckFileExists(currentSelectedPageFileName))
@@ -327,23 +327,23 @@ namespace FenteBex
 						{
 							// A file that fails to decode is treated like a missing page, leaving
 							// a blank canvas.
-							currentMemoSnapShoteBitmap = SKBitmap.Decode(skStream);
+							currentMemoSnapshotBitmap = SKBitmap.Decode(skStream);
 						}
 						catch
 						{
-							currentMemoSnapShoteBitmap = null;
+							currentMemoSnapshotBitmap = null;
 						}
 					}
 				}
 				else
 				{
-					currentMemoSnapShoteBitmap = null;
+					currentMemoSnapshotBitmap = null;
 				}
 			}
 			// メモ復元
-			if (currentMemoSnapShoteBitmap != null)
+			if (currentMemoSnapshotBitmap != null)
 			{
-				canvas.DrawBitmap(currentMemoSnapShoteBitmap, 0, 0);
+				canvas.DrawBitmap(currentMemoSnapshotBitmap, 0, 0);
 			}
 
 			foreach (SKPath path in completedWriteBlackPaths)
@@ -385,8 +385,8 @@ namespace FenteBex
 				canvas.Flush();
 				using (var snapshotImage = surface.Snapshot())
 				{
-					currentMemoSnapShoteBitmap?.Dispose();
-					currentMemoSnapShoteBitmap = SKBitmap.FromImage(snapshotImage);
+					currentMemoSnapshotBitmap?.Dispose();
+					currentMemoSnapshotBitmap = SKBitmap.FromImage(snapshotImage);
 				}
 				// Must run only after the snapshot has been taken; clearing earlier would lose the
 				// strokes not yet captured in the bitmap.
@@ -401,7 +401,7 @@ namespace FenteBex
 		{
 			// Nothing is written until at least one stroke has been snapshotted or a file has been
 			// loaded, so an untouched empty page creates no file.
-			if (currentMemoSnapShoteBitmap != null)
+			if (currentMemoSnapshotBitmap != null)
 			{
 				var fileName = currentSelectedPageFileName;
 				var folder = new FileSystem().LocalStorage;
@@ -410,7 +410,7 @@ namespace FenteBex
 				var file = folder.CreateFile(fileName, Plugin.NetStandardStorage.Abstractions.Types.CreationCollisionOption.ReplaceExisting);
 
 				using (var stream = file.Open(FileAccess.Write))
-				using (var image = SKImage.FromBitmap(currentMemoSnapShoteBitmap))
+				using (var image = SKImage.FromBitmap(currentMemoSnapshotBitmap))
 				using (var data = image.Encode(SKEncodedImageFormat.Png, 100))
 				{
 					data.SaveTo(stream);

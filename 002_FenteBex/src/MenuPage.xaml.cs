@@ -43,9 +43,9 @@ namespace FenteBex
         /// メニューページを初期化を実施後のコンストラクタです。
         /// </summary>
         /// <param name="backPage">戻り先ページのメインページです。</param>
-        /// <param name="isSaveEneabled">真の場合は、セーブボタンを使用可能状態にします。</param>
+        /// <param name="isSaveEnabled">真の場合は、セーブボタンを使用可能状態にします。</param>
         /// <param name="isResetEnabled">真の場合は、リセットボタンを使用可能状態にします。</param>
-        public MenuPage(MainPage backPage, bool isSaveEneabled, bool isResetEnabled)
+        public MenuPage(MainPage backPage, bool isSaveEnabled, bool isResetEnabled)
         {
 
             InitializeComponent();
@@ -180,7 +180,7 @@ namespace FenteBex
             BackToMainButton.Clicked += (s, e) => Navigation.PopModalAsync();
 
             // 利用可能ボタンを再設定します。
-            updateButtonEnabled(isSaveEneabled, isResetEnabled);
+            updateButtonEnabled(isSaveEnabled, isResetEnabled);
         }
 
         protected override void OnAppearing()
@@ -242,11 +242,11 @@ namespace FenteBex
         /// save/resetボタンの利用可能状態、
         /// loadボタンの表示可能状態を制御します。
         /// </summary>
-        /// <param name="isSaveEneabled">真の場合は、セーブボタンを使用可能状態にします。</param>
+        /// <param name="isSaveEnabled">真の場合は、セーブボタンを使用可能状態にします。</param>
         /// <param name="isResetEnabled">真の場合は、リセットボタンを使用可能状態にします。</param>
-        private void updateButtonEnabled(bool isSaveEneabled, bool isResetEnabled)
+        private void updateButtonEnabled(bool isSaveEnabled, bool isResetEnabled)
         {
-            SaveButton.IsEnabled = isSaveEneabled;
+            SaveButton.IsEnabled = isSaveEnabled;
             ResetButton.IsEnabled = isResetEnabled;
             // The load buttons are enabled only when their file already exists in local storage,
             // checked once when the page is built.

@@ -16,8 +16,7 @@ namespace FenteBex
             // value "Pen" with parameter "Pen" loads FenteBex.Resources.Pen_on.png. A null value
             // throws.
             string onoff = (value.Equals(System.Convert.ToString(parameter)) ? "on" : "off");
-            ImageSource imageSource = ImageSource.FromResource(string.Format("FenteBex.Resources.{0}_{1}.png", parameter, onoff));
-            return imageSource;
+            return ImageSource.FromResource(string.Format("FenteBex.Resources.{0}_{1}.png", parameter, onoff));
         }
 
         object IValueConverter.ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
