@@ -84,11 +84,11 @@ namespace FenteBex.Droid
                 // Clamps to 0.0..1.0, e.g. 1.7 becomes 1.0 and -0.2 becomes 0.0.
                 if (value > MAX_VOLUME)
                 {
-                    currentBgmVol = (float)MAX_VOLUME;
+                    currentBgmVol = MAX_VOLUME;
                 }
                 else if (value < MIN_VOLUME)
                 {
-                    currentBgmVol = (float)MIN_VOLUME;
+                    currentBgmVol = MIN_VOLUME;
                 }
                 else
                 {
@@ -118,7 +118,7 @@ namespace FenteBex.Droid
         {
             get
             {
-                return (double)MAX_VOLUME;
+                return MAX_VOLUME;
             }
         }
 
@@ -126,7 +126,7 @@ namespace FenteBex.Droid
         {
             get
             {
-                return (double)MIN_VOLUME;
+                return MIN_VOLUME;
             }
         }
 
@@ -134,7 +134,7 @@ namespace FenteBex.Droid
         {
             get
             {
-                return (double)DEFAULT_VOLUME;
+                return DEFAULT_VOLUME;
             }
         }
 

@@ -22,11 +22,9 @@ namespace FenteBex.Droid
 
         public CultureInfo GetCurrentCultureInfo()
         {
-            string androidLocale = "en";
-
             var localeId = Java.Util.Locale.Default;
             // Java writes locales as "en_US"; .NET expects "en-US".
-            androidLocale = AndroidToDotnetLanguage(localeId.ToString().Replace("_", "-"));
+            string androidLocale = AndroidToDotnetLanguage(localeId.ToString().Replace("_", "-"));
 
             CultureInfo netLocale = null;
             try
@@ -79,8 +77,7 @@ namespace FenteBex.Droid
         string ToDotnetFallbackLanguage(GamePlatformCulture platCulture)
         {
             var netLanguage = platCulture.LanguageCode; //use the first part of the definition as fallback (always better than en-US)
-            var prc = platCulture.LanguageCode;
-            switch (prc)
+            switch (platCulture.LanguageCode)
             {
                 case "gsw":
                     netLanguage = "de-CH";  // equivalent to German (Switzerland) for this app
