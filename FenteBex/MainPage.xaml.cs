@@ -342,12 +342,12 @@ namespace FenteBex
                 // The review request waits 2 seconds so the applause sound effect can start first;
                 // returning false makes the timer fire once.
                 Device.StartTimer(TimeSpan.FromSeconds(2), () => {
-                    var reqRvw = DependencyService.Get<IRequireReview>();
-                    reqRvw.DialogTitle = AppResources.RequireReviewDialogTitle;
-                    reqRvw.DialogText = AppResources.RequireReviewDialogText;
-                    reqRvw.DialogOkLabel = AppResources.RequireReviewDialogOkLabel;
-                    reqRvw.DialogCancelLabel = AppResources.RequireReviewDialogCancelLabel;
-                    reqRvw.Execute();
+                    var requireReview = DependencyService.Get<IRequireReview>();
+                    requireReview.DialogTitle = AppResources.RequireReviewDialogTitle;
+                    requireReview.DialogText = AppResources.RequireReviewDialogText;
+                    requireReview.DialogOkLabel = AppResources.RequireReviewDialogOkLabel;
+                    requireReview.DialogCancelLabel = AppResources.RequireReviewDialogCancelLabel;
+                    requireReview.Execute();
                     return false;
                 });
             };
