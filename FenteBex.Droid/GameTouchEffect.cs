@@ -29,7 +29,7 @@ namespace FenteBex.Droid
         
 		Element formsElement;
         
-		EscapeGameFrameWork2.CustomControl.GameTouchEffect libTouchEffect;
+		LibTouchEffect libTouchEffect;
         
 		/// <summary>
 		/// Reused buffer for screen positions, to avoid allocating on every event.
